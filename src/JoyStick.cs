@@ -1,0 +1,120 @@
+using UnityEngine;
+
+public class JoyStick : MonoBehaviour {
+
+	public float radius = 3f;
+    private Vector3 oldPosition;
+    private float fingerId = -1;
+
+    public GameObject cameraObject;
+    private Camera _camera;
+    private float dist;
+    private Vector3 v3Offset;
+    private Plane plane;
+    private float distanceOffset;
+    private  Ray ray;
+    private RaycastHit  hit;
+        
+	// Use this for initialization
+	void Start () { 
+		
+	
+		 oldPosition = transform.position;
+            _camera = cameraObject.GetComponent<Camera>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	
+           
+            if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+            {
+                for (int i = 0; i < Input.touchCount; i++)
+                {
+
+                    ray = _camera .ScreenPointToRay(Input.GetTouch(i).position);  
+
+                    if (Input.GetTouch(i).phase == TouchPhase.Began && Physics.Raycast(ray, out hit) && hit.collider != null && hit.collider.transform == transform)
+                    {
+                        fingerId = Input.GetTouch(i).fingerId;
+                        OnMouseDownEvent(Input.GetTouch(i).position);
+                    }
+
+                    if (Input.GetTouch(i).phase == TouchPhase.Moved)
+                    {
+                        if (Input.GetTouch(i).fingerId == fingerId)
+                        {
+                            OnMouseDragEvent(Input.GetTouch(i).position);
+
+                        }
+
+                    }
+
+                    if (Input.GetTouch(i).phase == TouchPhase.Ended )
+                    {
+                        if (Input.GetTouch(i).fingerId == fingerId)
+                        {
+                            OnMouseUpEvent(Input.GetTouch(i).position);
+                            fingerId = -1;
+                        }
+
+                    }
+                   
+                }                
+            }
+            else
+            {
+                ray = _camera.ScreenPointToRay(Input.mousePosition);         
+
+                if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit) && hit.collider != null && hit.collider.transform == transform)
+                {
+                    OnMouseDownEvent(new Vector2(Input.mousePosition.x, Input.mousePosition.y));       
+                }
+                if (Input.GetMouseButton(0) && Physics.Raycast(ray, out hit) && hit.collider != null && hit.collider.transform == transform)
+                {                    
+                    OnMouseDragEvent(new Vector2(Input.mousePosition.x, Input.mousePosition.y));                    
+                }
+                if( Input.GetMouseButtonUp(0))
+                {
+                    OnMouseUpEvent(new Vector2(Input.mousePosition.x, Input.mousePosition.y)); 
+                }
+            }
+	
+	}
+	
+	public Vector3 GetPosition()
+    {
+        return (transform.position - oldPosition) / radius;
+    }
+
+    private void OnMouseDownEvent(Vector2 touch)
+    {
+        plane.SetNormalAndPosition(_camera.transform.forward, transform.position);
+        Ray ray1 = _camera.ScreenPointToRay(touch);
+
+        float hit1;
+        plane.Raycast(ray1, out hit1);
+        v3Offset = transform.position - ray1.GetPoint(hit1);
+
+    }
+
+
+    private void OnMouseDragEvent(Vector2 touch)
+    {
+        Ray ray2 = _camera.ScreenPointToRay(touch);
+        float hit2;
+        plane.Raycast(ray2, out hit2);
+        Vector3 v3Pos = ray2.GetPoint(hit2);
+
+        Vector3 Pos = v3Pos + v3Offset;
+        Vector3 move = Pos - oldPosition;
+
+        transform.position = oldPosition + Vector3.ClampMagnitude(move, radius);
+    }
+
+    private void OnMouseUpEvent(Vector2 touch)
+    {
+        transform.position = oldPosition;
+    }
+}
