@@ -171,7 +171,7 @@ public class InAppSceneScript : MonoBehaviour {
 		if(Application.platform == RuntimePlatform.Android  )
 			StoreInventory.BuyItem(productId);
 		else if(Application.platform == RuntimePlatform.IPhonePlayer)
-			storeScript.BuyProduct(productId);
+			sceneSwitcher.storeScript.BuyProduct(productId);
 				
 	}
 	

@@ -11,6 +11,7 @@ public class MainMenuScript : MonoBehaviour
     public DialogButton playButton;
     public DialogButton SignInButton;
     public DialogButton AchievementButton;
+    public DialogButton LeaderboardButton;
     public SceneSwitcher sceneSwitcher;
     public TextMesh total_cash;
     public TextMesh total_gold;
@@ -52,6 +53,7 @@ public class MainMenuScript : MonoBehaviour
         
         SignInButton.TouchDown_Click_Event += SignindButton_OnClickListener;
         AchievementButton.TouchDown_Click_Event += AchievementButton_OnClickListener;
+        LeaderboardButton.TouchDown_Click_Event += LeaderboardButton_OnClickListener;
 
         // The dismiss button must be the first child of NoInternetDialog.
         DialogButton No_Internet_DismissButton = NoInternetDialog.transform.GetChild(0).GetComponent<DialogButton>();

@@ -151,7 +151,7 @@ public class OfferDialog : MonoBehaviour {
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            storeScript.BuyProduct(productId);
+            sceneSwitcher.storeScript.BuyProduct(productId);
         }
        Debug.Log("Purchasing :" + productId);
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class MissionScene {
+	public static void Build () {
+	}
+}

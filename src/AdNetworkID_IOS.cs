@@ -1,0 +1,3 @@
+public static class AdNetworkID_IOS {
+	public const string PACKAGE_NAME = "com.example.sniper";
+}

@@ -1,0 +1,1 @@
+public enum EnemySoldierType { SNIPER, SOLDIER }

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class WeaponBehavior : MonoBehaviour {
+	public enum WeaponTypeEnum { Sniper, Assault }
+}

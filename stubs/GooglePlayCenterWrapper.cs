@@ -1,0 +1,13 @@
+// Stand-in for the game services sign-in (outside code, not rebuilt): never signed in; the event is raised only by a test.
+using System;
+using UnityEngine;
+
+public static class GooglePlayCenterWrapper {
+	public const string leaderboard_kill_board = "leaderboard_kill_board";
+	public static Action onSignInSucceededEvent;
+
+	public static bool isSignedIn () { return false; }
+	public static void beginSignIn () { Debug.Log("Game services: sign-in is not available here"); }
+	public static void showAcievements () { Debug.Log("Game services: achievements would be shown"); }
+	public static void showLeaderboard (string id) { Debug.Log("Game services: leaderboard " + id + " would be shown"); }
+}
