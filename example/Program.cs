@@ -109,7 +109,7 @@ public static class Program {
 		foreach (GameObject o in objects) {
 			Vector3 point;
 			if (o.GetComponent<Collider>() && Reach(o, out point)) {
-				Console.WriteLine("button " + o.name);
+				Console.WriteLine("tap " + o.name);
 			}
 		}
 	}
