@@ -85,9 +85,7 @@ public class StatePreset : MonoBehaviour
 		
 		normalIndex++;
 		
-		// This branch reads looping, not normalStateLooping, so the normal sequence follows the
-		// main flag.
-		if (!looping)
+		if (!normalStateLooping)
 			normalIndex = Mathf.Clamp(normalIndex, 0, NormalState.Length - 1);
 		
 		else if (normalIndex >= NormalState.Length)

@@ -33,7 +33,11 @@ public class iTween : MonoBehaviour {
 	public static void PunchScale (GameObject target, Hashtable args) { Launch(target, args, Kind.PunchScale); }
 	public static void PunchRotation (GameObject target, Hashtable args) { Launch(target, args, Kind.PunchRotation); }
 
+	// A new tween replaces a running one of the same kind on the object (one still in its delay stays).
 	static void Launch (GameObject target, Hashtable args, Kind kind) {
+		foreach (iTween old in target.GetComponents<iTween>()) {
+			if (old.kind == kind && old.begun) { old.enabled = false; Destroy(old); }
+		}
 		iTween t = target.AddComponent<iTween>();
 		t.args = args; t.kind = kind;
 		if (args.Contains("time")) t.time = F(args["time"]);
