@@ -22,9 +22,10 @@ public static class MissionScene {
 		// The HUD overlay, seen by the HUD camera, which is tried first for taps.
 		Camera hudCamera = Camera("HudCamera", new Vector3(0, 1000, 0), 2);
 		Transform hud = Make("HUD", null, 0, 1000, 10).transform;
-		// Dialogs are built before the player, so that their Start runs before the HUD hides them.
+		// Dialogs are built before the player, so that their Start runs before the HUD hides them;
+		// the pause and game-over dialogs stand before the story dialog, the rate-us dialog before all.
 		GameOverDialog gameover = GameOver(hud);
-		PauseDialog pause = Add<PauseDialog>("PauseDialog", hud, 0, 0, -1);
+		PauseDialog pause = Add<PauseDialog>("PauseDialog", hud, 0, 0, -3);
 		Totals(pause, pause.transform);
 		pause.ResumeButton = Button("ResumeButton", pause.transform, 0, 1);
 		pause.HomeButton = Button("HomeButton", pause.transform, 0, 0);
@@ -110,7 +111,7 @@ public static class MissionScene {
 	}
 
 	static GameOverDialog GameOver (Transform hud) {
-		GameOverDialog d = Add<GameOverDialog>("GameOverDialog", hud, 0, 0, -1);
+		GameOverDialog d = Add<GameOverDialog>("GameOverDialog", hud, 0, 0, -3);
 		d.gameObject.AddComponent<AudioSource>();
 		Totals(d, d.transform);
 		d.HomeButton = Button("HomeButton", d.transform, -3, -3);
@@ -128,7 +129,7 @@ public static class MissionScene {
 	}
 
 	static GameObject RateUsPrefab () {
-		RateUsDialog d = Add<RateUsDialog>("RateUsDialog", null, 0, 1000, 8);
+		RateUsDialog d = Add<RateUsDialog>("RateUsDialog", null, 0, 1000, 6);
 		d.gameObject.SetActive(false);
 		d.RateUsButton = Button("RateNowButton", d.transform, -1.5f, -1);
 		d.RateLaterButton = Button("RateLaterButton", d.transform, 1.5f, -1);

@@ -118,6 +118,9 @@ public class EnemySoldier : MonoBehaviour {
 			stopped = true;
 			area.EnemyEscapeCallback ();
 			isDestroyEmmediately = true;
+			// A mission the escape has ended no longer runs its area's sweep: go at once anyway.
+			if (GameConstants.isGameOver)
+				Destroy (gameObject);
 			break;
 		}
 	}

@@ -77,7 +77,10 @@ public class FPSPlayer : MonoBehaviour {
 	}
 
 	void BulletGone () {
-		if (GamePlay.Running ())
+		if (GamePlay.Running ()) {
+			// A bullet that met anything else left time slowed.
+			Time.timeScale = 1;
 			gui.SetControlsActive (true);
+		}
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 // Opens and closes the main menu's screens; holds the store's product table.
@@ -21,13 +22,15 @@ public class SceneSwitcher : MonoBehaviour {
 		return new StoreProduct(AdNetworkID_Android.PACKAGE_NAME + "." + name, points);
 	}
 
-	// Opens the screen lastLevelIndex names (InAppSceneScript.SceneEnum order), then the offer when one is due.
-	void Start () {
+	// Opens the screen lastLevelIndex names (InAppSceneScript.SceneEnum order), then the offer when one is due
+	// (a frame later, after that screen's Start, which shows the store button that the offer hides).
+	IEnumerator Start () {
 		GameObject[] screens = { MainMenuGUI, WeaponSelectionMainGUI, WeaponTypeSelectionGUI, WeaponSelectionGUI, RegionSelectionGUI, WeaponUpgradeGUI, InAppGUI };
 		foreach (GameObject s in screens) s.SetActive(false);
 		GameObject opened = screens[GameConstants.lastLevelIndex];
 		Open(null, opened);
 		RefreshCurrency();
+		yield return null;
 		if (PlayerPrefs.GetInt("show_offer") == 1)
 			for (int i = 0; i < offerDialog.weapons.Length; i++)
 				if (offerDialog.ShowWeapon(i, opened)) break;

@@ -7,6 +7,7 @@ public class WeaponManagement : MonoBehaviour {
 	bool selectionChosen;
 
 	public void SetPrimaryWeapon (Weapon w) {
+		GetSelectedWeapon(); // chosen before the primary changes: the old primary stays the selection until SetSelectedWeapon
 		foreach (Weapon other in weapons)
 			if (other != w && other.WeaponStatus == Weapon.WeaponPrimarySecondaryStatus.Primary)
 				other.SetStatus(Weapon.WeaponPrimarySecondaryStatus.None);

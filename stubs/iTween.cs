@@ -1,6 +1,7 @@
 // Stand-in for the iTween tween library (outside code): each tween is an iTween component on its target, run in its Update and destroyed when done.
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour {
@@ -33,10 +34,13 @@ public class iTween : MonoBehaviour {
 	public static void PunchScale (GameObject target, Hashtable args) { Launch(target, args, Kind.PunchScale); }
 	public static void PunchRotation (GameObject target, Hashtable args) { Launch(target, args, Kind.PunchRotation); }
 
-	// A new tween replaces a running one of the same kind on the object (one still in its delay stays).
+	// A new tween replaces a running one of the same kind on the object (one still in its delay stays);
+	// a call with the same arguments as the running one (a script's Update calling it each frame) is dropped.
 	static void Launch (GameObject target, Hashtable args, Kind kind) {
 		foreach (iTween old in target.GetComponents<iTween>()) {
-			if (old.kind == kind && old.begun) { old.enabled = false; Destroy(old); }
+			if (old.kind != kind || !old.begun) continue;
+			if (old.args.Count == args.Count && args.Keys.Cast<object>().All(k => old.args.Contains(k) && Equals(old.args[k], args[k]))) return;
+			old.enabled = false; Destroy(old);
 		}
 		iTween t = target.AddComponent<iTween>();
 		t.args = args; t.kind = kind;

@@ -1,0 +1,178 @@
+using UnityEngine;
+using Xunit;
+
+public class MissionEndTests : GameTest {
+	const GameConstants.MISSION_STATUS_ENUM Won = GameConstants.MISSION_STATUS_ENUM.Successfull, Lost = GameConstants.MISSION_STATUS_ENUM.Failed;
+
+	static GameOverDialog Dialog () {
+		return Find<PlayerGUI>("Player").gameoverDialog;
+	}
+
+	static string Text (string name) {
+		return Find<TextMesh>(name).text;
+	}
+
+	// Kills n soldiers as they come, as the bullet does.
+	void Kill (int n) {
+		for (int i = 0; n > 0 && i < 60; i++) {
+			foreach (GameObject s in GameObject.FindGameObjectsWithTag("EnemySoldier")) {
+				EnemySoldier e = s.GetComponent<EnemySoldier>();
+				if (n > 0 && !e.isDestroyed) {
+					e.Hit(1000);
+					n--;
+				}
+			}
+			Type("wait 0.2");
+		}
+		Assert.Equal(0, n);
+	}
+
+	// The failed dialog: Restart in Next's place, time frozen.
+	static void AssertFailed () {
+		Assert.Equal(Lost, GameConstants.MISSION_STATUS);
+		Assert.True(Active("FailedBg") && !Active("SuccessBg") && !Active("NextButton") && Time.timeScale == 0);
+		Assert.Equal(Dialog().NextButton.transform.position, Dialog().RestartButton.transform.position);
+	}
+
+	[Fact]
+	public void WinningCompletesAndPays () {
+		TutorialDone();
+		PlayerPrefs.SetInt("totalcash", 1000);
+		StartMission("KILL_ZONE", 4);
+		PlayerGUI gui = Find<PlayerGUI>("Player");
+		gui.headshotCashValue = 100;
+		gui.otherBonusCashValue = 50;
+		Kill(4);
+		Assert.Equal(Won, GameConstants.MISSION_STATUS);
+		Find<FPSPlayer>("Player").ApplyDamage(100);
+		Assert.Contains("interstitial", Type("wait 1.1"));
+		Assert.Equal(Won, GameConstants.MISSION_STATUS);
+		Assert.True(Active("SuccessBg") && Active("NextButton") && !Active("FailedBg"));
+		Assert.Equal(2050, PlayerPrefs.GetInt("totalcash"));
+		Assert.Equal(new[] { "2050", "900", "50", "1050" }, new[] { Text("TotalCash"), Text("ObjectiveCash"), Text("OtherBonusCash"), Text("TotalMissionCash") });
+		Assert.Matches("^0[0-2]:[0-5][0-9]$", Text("PlayTime"));
+		Assert.Equal("Complete", Dialog().audio.clip.name);
+		Assert.True(Dialog().audio.isPlaying);
+		Assert.Equal(new[] { 1, 1, 5 }, new[] { PlayerPrefs.GetInt("show_offer"), PlayerPrefs.GetInt("rateus"), GameConstants.LEVEL_NO });
+		Assert.False(gui.rateUsDialog.gameObject.activeSelf);
+		Type("tap NextButton");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.Equal(5, GameConstants.lastLevelIndex);
+	}
+
+	[Fact]
+	public void DeathFailsAndPaysFailureCash () {
+		PlayerPrefs.SetInt("totalcash", 1000);
+		StartMission("KILL_ZONE", 2);
+		Find<PlayerGUI>("Player").headshotCashValue = 30;
+		FPSPlayer player = Find<FPSPlayer>("Player");
+		player.ApplyDamage(60);
+		Assert.Equal(GameConstants.MISSION_STATUS_ENUM.Playing, GameConstants.MISSION_STATUS);
+		player.ApplyDamage(40);
+		Type("wait 1.1");
+		AssertFailed();
+		Assert.True(Find<Area>("Area0").isStopped());
+		Assert.Equal(1130, PlayerPrefs.GetInt("totalcash"));
+		Assert.Equal(new[] { "1130", "100", "130" }, new[] { Text("TotalCash"), Text("ObjectiveCash"), Text("TotalMissionCash") });
+		Assert.Equal("Fail", Dialog().audio.clip.name);
+		Type("tap RestartButton");
+		Assert.True(Active("BeginScreen") && Time.timeScale == 1 && GameConstants.LEVEL_NO == 2);
+		Assert.False(GameConstants.isGameStarted);
+	}
+
+	[Fact]
+	public void TimeUpShowsItsBannerThenTheDialog () {
+		StartMission();
+		GameConstants.mm = 0;
+		GameConstants.ss = 1;
+		Type("wait 1");
+		Assert.Equal(Lost, GameConstants.MISSION_STATUS);
+		Assert.True(Active("TimeUpBanner") && !Active("GameOverDialog"));
+		Type("wait 1.6");
+		Assert.False(Active("GameOverDialog"));
+		Type("wait 0.5");
+		AssertFailed();
+		Assert.Equal("00:00", Text("PlayTime"));
+		Assert.Equal(0, Find<Transform>("TimeUpBanner").localScale.x, 2);
+	}
+
+	[Fact]
+	public void SupportZoneLossAndWin () {
+		PlayerPrefs.SetInt("3_support_mission_in_a_row", 2);
+		GameConstants.lastLevelIndex = 5;
+		StartMission("SUPPORT_ZONE");
+		Find<GamePlay>("Player").PlayerEscapeCallback();
+		Type("wait 1.1");
+		AssertFailed();
+		Assert.Equal(new[] { 0, 100 }, new[] { PlayerPrefs.GetInt("3_support_mission_in_a_row"), PlayerPrefs.GetInt("totalcash") });
+		Type("tap HomeButton");
+		Assert.True(Application.loadedLevelName == "MainMenu" && GameConstants.lastLevelIndex == 0 && Time.timeScale == 1);
+		// Only the level's area plays: its kills win.
+		StartMission("SUPPORT_ZONE");
+		Kill(2);
+		Assert.Equal(Won, GameConstants.MISSION_STATUS);
+	}
+
+	[Fact]
+	public void MissionEndsOnlyOnce () {
+		StartMission();
+		Area area = Find<Area>("Area0");
+		area.isEscapeGameOverEnabled = false;
+		area.EnemyEscapeCallback();
+		Assert.Equal(GameConstants.MISSION_STATUS_ENUM.Playing, GameConstants.MISSION_STATUS);
+		Find<FPSPlayer>("Player").ApplyDamage(100);
+		GameConstants.mm = GameConstants.ss = 0;
+		area.isEscapeGameOverEnabled = true;
+		area.EnemyEscapeCallback();
+		for (int i = 0; i < 4; i++) {
+			Find<GamePlay>("Player").EnemyOnDestroyCallback();
+		}
+		Type("wait 1.1");
+		AssertFailed();
+		Assert.False(Active("TimeUpBanner"));
+		Assert.Equal(100, PlayerPrefs.GetInt("totalcash"));
+	}
+
+	[Fact]
+	public void GameOverButtons () {
+		StartMission();
+		Find<PlayerGUI>("Player").MissionComplete();
+		Type("tap NextButton");
+		Assert.True(Application.loadedLevelName == "MainMenu" && GameConstants.lastLevelIndex == 1 && GameConstants.TUTORIAL_TAG == 2);
+		TutorialDone();
+		StartMission("SEARCH_ATTACK", 8);
+		GamePlay play = Find<GamePlay>("Player");
+		GameConstants.MISSION_STATUS = Won;
+		play.StartCoroutine(play.MissionComplete(0));
+		Type("wait 0.1");
+		Assert.True(Active("SuccessBg") && !Active("NextButton") && GameConstants.LEVEL_NO == 9);
+		Assert.Equal(Dialog().NextButton.transform.position, Dialog().RestartButton.transform.position);
+		Type("tap RestartButton");
+		Assert.True(Application.loadedLevelName == "Mission" && Active("BeginScreen") && GameConstants.LEVEL_NO == 8);
+	}
+
+	[Fact]
+	public void RateUsEveryFourthWin () {
+		PlayerPrefs.SetInt("rateus", 2);
+		StartMission();
+		PlayerGUI gui = Find<PlayerGUI>("Player");
+		GameObject rate = gui.rateUsDialog.gameObject;
+		gui.MissionComplete();
+		Assert.False(rate.activeSelf);
+		gui.MissionComplete();
+		Assert.True(rate.activeSelf && PlayerPrefs.GetInt("rateus") == 0);
+		Type("wait 2.7");
+		Assert.Equal(1, Find<Transform>("Bg").localScale.x, 2);
+		Assert.Equal(1, Find<Transform>("RateLaterButton").localScale.y, 2);
+		Type("tap RateLaterButton");
+		Assert.False(rate.activeSelf);
+		PlayerPrefs.SetInt("rateus", 3);
+		gui.MissionComplete();
+		Assert.Contains("Store: the rating page would open", Type("wait 2.7", "tap RateNowButton"));
+		Assert.False(rate.activeSelf);
+		Assert.Equal(-1, PlayerPrefs.GetInt("rateus"));
+		gui.MissionComplete();
+		Assert.False(rate.activeSelf);
+		Assert.Equal(-1, PlayerPrefs.GetInt("rateus"));
+	}
+}
