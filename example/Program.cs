@@ -31,8 +31,8 @@ public static class Program {
 			GameConstants.LEVEL_NO = int.Parse(args[2]);
 		}
 		Engine.LoadScene(scene);
-		// A few frames, so that the loader's load and the scripts' Start have run.
-		Engine.Run(0.1f);
+		// The first moments, before the player acts: the loads, the scripts' Start and the opening animations run.
+		Engine.Run(1.2f);
 	}
 
 	public static void Command (string line) {

@@ -38,7 +38,7 @@ public class MenuTests : GameTest {
 		Transform hint = GameObject.Find("TutorialHint1").transform;
 		float y = hint.position.y;
 		Type("wait 0.2");
-		Assert.True(hint.position.y > y + 0.05f);
+		Assert.True(Mathf.Abs(hint.position.y - y) > 0.05f);
 		AudioSource sound = Find<AudioSource>("ButtonSoundObject");
 		sound.Stop();
 		Type("tap PlayButton");

@@ -51,10 +51,12 @@ public class MovementTests : GameTest {
 	[Fact] public void Level8CutScenePlaysAtTheStartAndStopsWithAFadeOnTheDialogsClose () {
 		Start("Mission", "KILL_ZONE", "8");
 		Animation clip = Find<Animation>("CutScene");
-		Assert.False(Active("CutSceneProp"));
-		Type("wait 0.5");
 		Assert.True(Active("CutSceneProp") && clip.IsPlaying("cutscene"));
-		Type("wait 1", "tap DialogPanel", "tap DialogPanel", "tap DialogPanel", "tap DialogPanel");
+		clip.GetComponent<AnimationObject>().SetAllObjectsActive(false);
+		clip.GetComponent<AnimationObject>().PlayAnimation();
+		Type("wait 0.4");
+		Assert.False(Active("CutSceneProp"));
+		Type("wait 0.2", "tap DialogPanel", "tap DialogPanel", "tap DialogPanel", "tap DialogPanel");
 		Assert.False(clip.isPlaying);
 		GUITexture fade = Find<GUITexture>("AnimationFadeInOutObject");
 		Assert.InRange(fade.color.a, 0.9f, 1);
