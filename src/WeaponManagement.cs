@@ -4,28 +4,30 @@ using UnityEngine;
 public class WeaponManagement : MonoBehaviour {
 	public Weapon[] weapons;
 	Weapon selectedWeapon;
-	bool selectionChosen;
+
+	// At first the saved primary weapon is the selected one.
+	void Awake () {
+		foreach (Weapon w in weapons)
+			if (IsPrimary(w)) { selectedWeapon = w; break; }
+	}
 
 	public void SetPrimaryWeapon (Weapon w) {
-		GetSelectedWeapon(); // chosen before the primary changes: the old primary stays the selection until SetSelectedWeapon
 		foreach (Weapon other in weapons)
-			if (other != w && other.WeaponStatus == Weapon.WeaponPrimarySecondaryStatus.Primary)
+			if (other != w && IsPrimary(other))
 				other.SetStatus(Weapon.WeaponPrimarySecondaryStatus.None);
 		w.SetStatus(Weapon.WeaponPrimarySecondaryStatus.Primary);
 	}
 
-	// Chosen lazily: at first the saved primary weapon (read from the prefs, as a weapon not yet awake holds no status).
+	// Read from the prefs, as a weapon not yet awake holds no status.
+	static bool IsPrimary (Weapon w) {
+		return PlayerPrefs.GetInt(w.WeaponIndex + "primary", 0) == 1;
+	}
+
 	public Weapon GetSelectedWeapon () {
-		if (!selectionChosen) {
-			selectionChosen = true;
-			foreach (Weapon w in weapons)
-				if (PlayerPrefs.GetInt(w.WeaponIndex + "primary", 0) == 1) { selectedWeapon = w; break; }
-		}
 		return selectedWeapon;
 	}
 
 	public void SetSelectedWeapon (Weapon w) {
-		selectionChosen = true;
 		selectedWeapon = w;
 		w.gameObject.SetActive(true);
 	}

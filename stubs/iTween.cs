@@ -5,12 +5,11 @@ using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInExpo, easeOutExpo, easeInOutExpo, easeInBack, easeOutBack, easeOutElastic, spring, punch }
+	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInExpo, easeOutExpo, easeInBack, easeOutElastic }
 	public enum LoopType { none, loop, pingPong }
-	public enum RestrictAxis { X, Y, Z }
+	public enum RestrictAxis { X, Y }
 	enum Kind { Move, Scale, Rotate, Fade, Value, PunchScale, PunchRotation }
 
-	public string tweenName;
 	Kind kind;
 	Hashtable args;
 	EaseType ease = EaseType.linear;
@@ -50,7 +49,6 @@ public class iTween : MonoBehaviour {
 		if (args["looptype"] is LoopType) t.loop = (LoopType)args["looptype"];
 		t.ignoreTimeScale = args["ignoretimescale"] is bool && (bool)args["ignoretimescale"];
 		t.local = args["islocal"] is bool && (bool)args["islocal"];
-		t.tweenName = args["name"] as string;
 	}
 
 	static float F (object o) { return Convert.ToSingle(o); }

@@ -43,8 +43,6 @@ namespace UnityEngine {
 			if (!states.Exists(s => s.clip == clip)) AddClip(clip, clip.name);
 			return Begin(states.Find(s => s.clip == clip));
 		}
-		public bool Play (string animation) { return Begin(this[animation]); }
-		public void CrossFade (string animation) { Begin(this[animation]); }
 		public void CrossFade (string animation, float fadeLength) { Begin(this[animation]); }
 		public void Stop () { foreach (AnimationState s in states) { s.playing = false; s.time = 0; } }
 		bool Begin (AnimationState s) {

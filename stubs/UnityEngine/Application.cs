@@ -9,6 +9,5 @@ namespace UnityEngine {
 		// At the end of the current frame (at once outside a frame).
 		public static void LoadLevel (string name) { int i = Engine.Index(name); if (i >= 0) Engine.RequestLoad(i); }
 		public static void LoadLevel (int index) { Engine.RequestLoad(index); }
-		public static void Quit () { Debug.Log("Application.Quit"); }
 	}
 }

@@ -1,11 +1,6 @@
-// Stand-in for the Unity engine (host, not rebuilt): inspector attributes HideInInspector, SerializeField, RequireComponent.
+// Stand-in for the Unity engine (host, not rebuilt): the inspector attribute HideInInspector.
 using System;
 
 namespace UnityEngine {
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute {}
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute {}
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute {
-		public Type m_Type0;
-		public RequireComponent (Type requiredComponent) { m_Type0 = requiredComponent; }
-	}
 }

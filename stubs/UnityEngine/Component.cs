@@ -11,29 +11,16 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public string tag { get { return go.tag; } }
 
 		public T GetComponent<T> () { return go.GetComponent<T>(); }
-		public Component GetComponent (Type t) { return go.GetComponent(t); }
-		public Component GetComponent (string type) { return go.GetComponent(type); }
-		public T[] GetComponents<T> () { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T> () { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T> () { return go.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T> (bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public Component[] GetComponentsInChildren (Type t) { return go.GetComponentsInChildren(t, false); }
-		public Component[] GetComponentsInChildren (Type t, bool includeInactive) { return go.GetComponentsInChildren(t, includeInactive); }
-		public void SendMessage (string methodName) { go.SendMessage(methodName, null); }
-		public void SendMessage (string methodName, object value) { go.SendMessage(methodName, value); }
 
 		public AudioSource audio { get { return go.audio; } }
-		public Renderer renderer { get { return go.renderer; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public GUITexture guiTexture { get { return go.guiTexture; } }
 		public Animation animation { get { return go.animation; } }
-		public Camera camera { get { return go.camera; } }
-		public Light light { get { return go.light; } }
-		public Collider collider { get { return go.collider; } }
-		public ParticleSystem particleSystem { get { return go.particleSystem; } }
 
 		internal virtual bool En { get { return true; } }
 		// Engine messages (Awake, OnEnable, OnDisable, OnDestroy) to built-in components.
@@ -71,7 +58,6 @@ namespace UnityEngine {
 			if (c.done) cos.Remove(c);
 			return c;
 		}
-		public void StopCoroutine (Coroutine c) { if (c != null) { c.done = true; cos.Remove(c); } }
 		public void StopAllCoroutines () { foreach (Coroutine c in cos) c.done = true; cos.Clear(); }
 	}
 

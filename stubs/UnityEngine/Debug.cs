@@ -4,8 +4,6 @@ using System;
 namespace UnityEngine {
 	public static class Debug {
 		public static void Log (object message) { Console.Out.WriteLine(message); }
-		public static void LogWarning (object message) { Console.Out.WriteLine("Warning: " + message); }
 		public static void LogError (object message) { Console.Out.WriteLine("Error: " + message); }
-		public static void LogException (Exception e) { Console.Out.WriteLine("Error: " + e); }
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine {
 		internal bool self = true, asset, keep;
 		readonly Transform tr;
 
-		public GameObject () : this("New Game Object") {}
 		public GameObject (string name) {
 			this.name = name;
 			tr = new Transform { go = this };
@@ -45,13 +44,10 @@ namespace UnityEngine {
 		}
 
 		public T GetComponent<T> () { foreach (Component c in comps) if (c is T) return (T)(object)c; return default(T); }
-		public Component GetComponent (Type t) { foreach (Component c in comps) if (t.IsInstanceOfType(c)) return c; return null; }
 		public Component GetComponent (string type) { foreach (Component c in comps) if (c.GetType().Name == type) return c; return null; }
 		public T[] GetComponents<T> () { return Kids(typeof(T), false, false).ConvertAll(c => (T)(object)c).ToArray(); }
-		public T GetComponentInChildren<T> () { var l = Kids(typeof(T), false, true); return l.Count > 0 ? (T)(object)l[0] : default(T); }
 		public T[] GetComponentsInChildren<T> () { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive) { return Kids(typeof(T), includeInactive, true).ConvertAll(c => (T)(object)c).ToArray(); }
-		public Component[] GetComponentsInChildren (Type t) { return GetComponentsInChildren(t, false); }
 		public Component[] GetComponentsInChildren (Type t, bool includeInactive) { return Kids(t, includeInactive, true).ToArray(); }
 		List<Component> Kids (Type t, bool all, bool deep) {
 			var l = new List<Component>();
@@ -76,9 +72,5 @@ namespace UnityEngine {
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 }

@@ -7,7 +7,7 @@ namespace UnityEngine {
 	public struct Touch {
 		public int fingerId;
 		public TouchPhase phase;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 	}
 
 	public enum KeyCode {
@@ -51,7 +51,7 @@ namespace UnityEngine {
 			int i = Find(fingerId);
 			if (i < 0) return;
 			Touch t = touches[i];
-			t.deltaPosition = pos - t.position; t.position = pos;
+			t.position = pos;
 			if (t.phase != TouchPhase.Began) t.phase = TouchPhase.Moved;
 			touches[i] = t;
 			if (fingerId == mouseFinger) mousePosition = pos;
@@ -72,7 +72,7 @@ namespace UnityEngine {
 			touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
 			for (int i = 0; i < touches.Count; i++) {
 				Touch t = touches[i];
-				t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero;
+				t.phase = TouchPhase.Stationary;
 				touches[i] = t;
 			}
 		}

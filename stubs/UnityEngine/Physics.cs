@@ -5,24 +5,19 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public struct RaycastHit {
 		public Collider collider;
-		public Vector3 point, normal;
-		public float distance;
+		public Vector3 normal;
 		public Transform transform { get { return collider ? collider.transform : null; } }
 	}
 
 	public class Collision {
 		public readonly Collider collider;
 		public Collision (Collider other) { collider = other; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	// No gravity and no collision response: a non-kinematic body only moves by its velocity.
 	public class Rigidbody : Component {
 		public Vector3 velocity;
 		public bool isKinematic, useGravity = true;
-		public float mass = 1;
 		internal Vector3 moved;
 	}
 
@@ -37,7 +32,7 @@ namespace UnityEngine {
 		internal bool Hit (Vector3 o, Vector3 d, float t, Vector3 n, ref RaycastHit h, ref float best) {
 			if (t < 0 || t > best) return false;
 			best = t;
-			h = new RaycastHit { collider = this, point = o + d * t, normal = n, distance = t };
+			h = new RaycastHit { collider = this, normal = n };
 			return true;
 		}
 	}
@@ -93,9 +88,6 @@ namespace UnityEngine {
 		static HashSet<long> touching = new HashSet<long>();
 		static readonly HashSet<int> ignored = new HashSet<int>();
 
-		public static bool Raycast (Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, Mathf.Infinity); }
-		public static bool Raycast (Vector3 origin, Vector3 direction, float maxDistance) { RaycastHit h; return Raycast(origin, direction, out h, maxDistance); }
-		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, Mathf.Infinity); }
 		public static bool Raycast (Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity); }
 		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance); }
 		// The nearest enabled collider of an active object (triggers too; layer 2, Ignore Raycast, skipped).

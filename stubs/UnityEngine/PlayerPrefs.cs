@@ -37,13 +37,8 @@ namespace UnityEngine {
 		static T Get<T> (string key, T def) { object v; return Store.TryGetValue(key, out v) && v is T ? (T)v : def; }
 		public static int GetInt (string key, int defaultValue = 0) { return Get(key, defaultValue); }
 		public static float GetFloat (string key, float defaultValue = 0) { return Get(key, defaultValue); }
-		public static string GetString (string key, string defaultValue = "") { return Get(key, defaultValue); }
 		public static void SetInt (string key, int value) { Store[key] = value; }
 		public static void SetFloat (string key, float value) { Store[key] = value; }
-		public static void SetString (string key, string value) { Store[key] = value ?? ""; }
-		public static bool HasKey (string key) { return Store.ContainsKey(key); }
-		public static void DeleteKey (string key) { Store.Remove(key); }
-		public static void DeleteAll () { Store.Clear(); }
 
 		public static void Save () {
 			List<string> lines = new List<string>();

@@ -13,20 +13,17 @@ namespace UnityEngine {
 	}
 
 	public class Renderer : Component {
-		public bool enabled = true;
 		public Material sharedMaterial;
 		bool own;
 		// Its own copy of the shared material, made at the first use (as the engine does).
 		public Material material {
 			get { if (!own) { sharedMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material(); own = true; } return sharedMaterial; }
-			set { sharedMaterial = value; own = true; }
 		}
 		internal override void OnCloned () { own = false; }
 	}
 	public class MeshRenderer : Renderer {}
 	public class SpriteRenderer : Renderer {
 		public Sprite sprite;
-		public Color color = Color.white;
 	}
 	public class Sprite : Object {}
 
@@ -37,7 +34,6 @@ namespace UnityEngine {
 		readonly Color[] pixels;
 		public Texture2D (int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
 		public void SetPixel (int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color; }
-		public Color GetPixel (int x, int y) { return x >= 0 && y >= 0 && x < width && y < height ? pixels[y * width + x] : Color.clear; }
 		public void Apply () {}
 	}
 
@@ -48,17 +44,11 @@ namespace UnityEngine {
 	}
 	public class TextMesh : Component {
 		public string text = "";
-		public Color color = Color.white;
-		public int fontSize;
 	}
 	public class Light : Behaviour {
 		public float intensity = 1;
-		public Color color = Color.white;
 	}
 	public class ParticleSystem : Component {
 		public float playbackSpeed = 1;
-		public bool isPlaying { get; private set; }
-		public void Play () { isPlaying = true; }
-		public void Stop () { isPlaying = false; }
 	}
 }

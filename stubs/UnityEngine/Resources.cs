@@ -19,7 +19,6 @@ namespace UnityEngine {
 		}
 		public static Object Load (string path) { Object o; return assets.TryGetValue(path, out o) && o ? o : null; }
 		public static Object Load (string path, Type systemTypeInstance) { Object o = Load(path); return o != null && systemTypeInstance.IsInstanceOfType(o) ? o : null; }
-		public static T Load<T> (string path) where T : Object { return Load(path, typeof(T)) as T; }
 		internal static void Clear () { foreach (Object o in assets.Values) Engine.Kill(o, false); assets.Clear(); }
 	}
 }

@@ -7,7 +7,6 @@ namespace UnityEngine {
 		public static float unscaledDeltaTime { get; private set; }
 		public static float timeSinceLevelLoad { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float fixedDeltaTime { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1;
 
@@ -20,12 +19,11 @@ namespace UnityEngine {
 			time += deltaTime; timeSinceLevelLoad += deltaTime;
 			unscaledDeltaTime = step;
 			unscaledTime += step; realtimeSinceStartup += step;
-			fixedDeltaTime = deltaTime;
 			frameCount++;
 		}
 		public static void LevelLoaded () { timeSinceLevelLoad = 0; }
 		public static void ResetAll () {
-			time = deltaTime = unscaledTime = unscaledDeltaTime = timeSinceLevelLoad = realtimeSinceStartup = fixedDeltaTime = 0;
+			time = deltaTime = unscaledTime = unscaledDeltaTime = timeSinceLevelLoad = realtimeSinceStartup = 0;
 			frameCount = 0; timeScale = 1;
 		}
 	}

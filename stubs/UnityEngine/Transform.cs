@@ -53,9 +53,7 @@ namespace UnityEngine {
 		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
 		public Vector3 lossyScale { get { return par == null ? ls : Vector3.Scale(par.lossyScale, ls); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		// Self space.
 		public void Translate (Vector3 translation) { position += TransformDirection(translation); }
@@ -63,7 +61,6 @@ namespace UnityEngine {
 		public void Rotate (Vector3 eulerAngles) { lr = lr * Quaternion.Euler(eulerAngles); }
 		public void Rotate (float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void LookAt (Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt (Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt (Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt (Vector3 worldPosition, Vector3 worldUp) {
 			Vector3 d = worldPosition - position;
@@ -71,7 +68,6 @@ namespace UnityEngine {
 		}
 
 		public Vector3 TransformDirection (Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection (Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 		public Vector3 TransformPoint (Vector3 p) {
 			Vector3 v = lp + lr * Vector3.Scale(ls, p);
 			return par == null ? v : par.TransformPoint(v);
