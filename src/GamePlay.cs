@@ -106,22 +106,27 @@ public class GamePlay : MonoBehaviour {
 
 	public IEnumerator MissionComplete (float delay) {
 		yield return new WaitForSeconds (delay);
-		if (ended)
-			yield break;
-		ended = true;
-		GameObject.Find ("Game").GetComponent<GameLevelManager> ().StopAreas ();
-		gui.CalculateScoreOnMissionComplete ();
-		gui.MissionComplete ();
-		GameConstants.LEVEL_NO++;
+		if (End ()) {
+			gui.CalculateScoreOnMissionComplete ();
+			gui.MissionComplete ();
+			GameConstants.LEVEL_NO++;
+		}
 	}
 
 	public IEnumerator MissionFailed (float delay) {
 		yield return new WaitForSeconds (delay);
+		if (End ()) {
+			gui.CalculateScoreOnMissionFailed ();
+			gui.MissionFailed ();
+		}
+	}
+
+	// Only the first end counts: it stops the areas.
+	bool End () {
 		if (ended)
-			yield break;
+			return false;
 		ended = true;
 		GameObject.Find ("Game").GetComponent<GameLevelManager> ().StopAreas ();
-		gui.CalculateScoreOnMissionFailed ();
-		gui.MissionFailed ();
+		return true;
 	}
 }

@@ -1,9 +1,8 @@
 // Stand-in for the Unity engine (host, not rebuilt): Transform, the position/rotation/scale hierarchy.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal Vector3 lp, ls = Vector3.one;
 		internal Quaternion lr = Quaternion.identity;
 		internal Transform par;
@@ -31,13 +30,7 @@ namespace UnityEngine {
 		public Transform root { get { Transform t = this; while (t.par != null) t = t.par; return t; } }
 		public int childCount { get { return kids.Count; } }
 		public Transform GetChild (int index) { return kids[index]; }
-		public Transform Find (string name) {
-			Transform t = this;
-			foreach (string s in name.Split('/')) { t = t.kids.Find(k => k.name == s); if (t == null) return null; }
-			return t;
-		}
-		public Transform FindChild (string name) { return Find(name); }
-		public IEnumerator GetEnumerator () { return kids.ToArray().GetEnumerator(); }
+		public Transform FindChild (string name) { return kids.Find(k => k.name == name); }
 
 		public Vector3 position {
 			get { return par == null ? lp : par.TransformPoint(lp); }
