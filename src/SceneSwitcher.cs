@@ -25,9 +25,9 @@ public class SceneSwitcher : MonoBehaviour {
 	// Opens the screen lastLevelIndex names (InAppSceneScript.SceneEnum order), then the offer when one is due
 	// (a frame later, after that screen's Start, which shows the store button that the offer hides).
 	IEnumerator Start () {
-		GameObject[] screens = { MainMenuGUI, WeaponSelectionMainGUI, WeaponTypeSelectionGUI, WeaponSelectionGUI, RegionSelectionGUI, WeaponUpgradeGUI, InAppGUI };
-		foreach (GameObject s in screens) s.SetActive(false);
-		GameObject opened = screens[GameConstants.lastLevelIndex];
+		// Before any screen opens, so the store's own Back listener comes after this one.
+		Backbutton.TouchDown_Click_Event += BackButton_ClickListener;
+		GameObject opened = Screens()[GameConstants.lastLevelIndex];
 		Open(null, opened);
 		RefreshCurrency();
 		yield return null;
@@ -36,8 +36,13 @@ public class SceneSwitcher : MonoBehaviour {
 				if (offerDialog.ShowWeapon(i, opened)) break;
 	}
 
+	GameObject[] Screens () {
+		return new[] { MainMenuGUI, WeaponSelectionMainGUI, WeaponTypeSelectionGUI, WeaponSelectionGUI, RegionSelectionGUI, WeaponUpgradeGUI, InAppGUI };
+	}
+
+	// One screen at a time: the one opened closes whichever is open.
 	void Open (GameObject screenToHide, GameObject screen) {
-		if (screenToHide != null) screenToHide.SetActive(false);
+		foreach (GameObject s in Screens()) if (s != screen) s.SetActive(false);
 		screen.SetActive(true);
 		Backbutton.SetActive(screen != MainMenuGUI);
 		GameConstants.isWeaponCameraMovementEnabled = screen == WeaponSelectionMainGUI || screen == WeaponTypeSelectionGUI || screen == WeaponSelectionGUI || screen == WeaponUpgradeGUI;
@@ -50,6 +55,16 @@ public class SceneSwitcher : MonoBehaviour {
 	public void LoadWeaponTypeSelectionGUI (GameObject screenToHide) { Open(screenToHide, WeaponTypeSelectionGUI); }
 	public void LoadWeaponSelectionScene (GameObject screenToHide) { Open(screenToHide, WeaponSelectionGUI); }
 	public void LoadWeaponUpgradeGUI (GameObject screenToHide) { Open(screenToHide, WeaponUpgradeGUI); }
+
+	// Back from the screens that have no script of their own opens the main menu; the store handles its own.
+	void BackButton_ClickListener (GameObject sender) {
+		foreach (GameObject s in new[] { RegionSelectionGUI, WeaponSelectionMainGUI, WeaponTypeSelectionGUI, WeaponSelectionGUI, WeaponUpgradeGUI })
+			if (s.activeSelf) {
+				PlayButtonClickSound();
+				LoadMainMenuScene(s);
+				return;
+			}
+	}
 
 	public GameObject GetMainMenuGUI () { return MainMenuGUI; }
 	public GameObject GetInAppGUI () { return InAppGUI; }

@@ -5,10 +5,13 @@ public class WeaponManagement : MonoBehaviour {
 	public Weapon[] weapons;
 	Weapon selectedWeapon;
 
-	// At first the saved primary weapon is the selected one.
+	// At first the saved primary weapon is the selected one; with none saved, the first unlocked (the one shown).
 	void Awake () {
 		foreach (Weapon w in weapons)
 			if (IsPrimary(w)) { selectedWeapon = w; break; }
+		if (!selectedWeapon)
+			foreach (Weapon w in weapons)
+				if (w.isUnlocked) { selectedWeapon = w; break; }
 	}
 
 	public void SetPrimaryWeapon (Weapon w) {

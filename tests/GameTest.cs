@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable {
 		GameConstants.SELECTED_MISSION_TYPE = GameConstants.MISSION_TYPE.KILL_ZONE;
 		GameConstants.LEVEL_NO = 1;
 		GooglePlayCenterWrapper.onSignInSucceededEvent = null;
+		GooglePlayCenterWrapper.signedIn = false;
 		Soomla.Store.StoreEvents.OnMarketPurchase = null;
 		Console.SetOut(output);
 	}

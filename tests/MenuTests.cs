@@ -87,6 +87,23 @@ public class MenuTests : GameTest {
 		GooglePlayCenterWrapper.onSignInSucceededEvent();
 		Assert.False(Active("SignInButton"));
 		Assert.Contains("sign-in is not available", Type("tap AchievementButton"));
+		GooglePlayCenterWrapper.signedIn = true;
+		Assert.Contains("achievements would be shown", Type("tap AchievementButton"));
+		Assert.Contains("leaderboard leaderboard_kill_board would be shown", Type("tap LeaderboardButton"));
+	}
+
+	[Fact] public void BackFromTheScreensWithoutScriptOpensTheMainMenuOneScreenAtATime () {
+		Menu();
+		AudioSource sound = Find<SceneSwitcher>("SceneSwitcher").buttonSound;
+		Type("tap PlayButton", "tap BackButton");
+		Assert.True(Active("MainMenuGUI") && sound.isPlaying);
+		Assert.False(Active("WeaponTypeSelectionGUI") || Active("BackButton"));
+		Type("tap PlayButton", "tap StoreButton");
+		Assert.True(Active("InAppGUI"));
+		Assert.False(Active("WeaponTypeSelectionGUI") || Active("MainMenuGUI"));
+		Type("tap BackButton");
+		Assert.True(Active("MainMenuGUI"));
+		Assert.False(Active("WeaponTypeSelectionGUI") || Active("InAppGUI") || Active("BackButton"));
 	}
 
 	[Fact] public void BackKeyShowsExitDialog () {

@@ -62,7 +62,6 @@ public class StoreTests : GameTest {
 	}
 
 	[Fact] public void WeaponOffer () {
-		PlayerPrefs.SetInt("0primary", 1);
 		PlayerPrefs.SetInt("show_offer", 1);
 		Menu();
 		OfferDialog offer = sw.offerDialog;

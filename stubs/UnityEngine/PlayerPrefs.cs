@@ -8,7 +8,7 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		static readonly CultureInfo inv = CultureInfo.InvariantCulture;
 		static Dictionary<string, object> store;
-		static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SniperGame", "PlayerPrefs.txt");
+		static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "SniperGame", "PlayerPrefs.txt");
 
 		// Host: the file that Save writes and the first access reads; setting it reloads from there.
 		public static string FilePath { get { return path; } set { path = value; store = null; } }
