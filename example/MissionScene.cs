@@ -3,7 +3,7 @@ using static SceneKit;
 
 /// <summary>
 /// Scene 2: a mission. The player stands at the origin looking along +z with the FPS camera at its
-/// head; two areas of soldiers lie 40 ahead; the HUD, the story dialog and the game's dialogs stand
+/// head; the areas of soldiers lie ahead; the HUD, the story dialog and the game's dialogs stand
 /// before their own camera, far above the ground (1000 up, 10 ahead), as a screen overlay.
 /// </summary>
 public static class MissionScene {
@@ -56,9 +56,9 @@ public static class MissionScene {
 		crosshair.pixelInset = new Rect(0, 0, 64, 64);
 		crosshair.gameObject.AddComponent<MultiresolutionObject>();
 
-		// The story dialog: child 0 is the panel a tap turns.
+		// The story dialog: child 0 is the panel a tap turns; it covers the screen, so a tap while a page is up reaches only the page.
 		Transform dialog = Make("Dialog", hud, 0, 0, -2).transform;
-		Tappable<DialogButton>("DialogPanel", dialog, 0, 0, 10, 4);
+		Tappable<DialogButton>("DialogPanel", dialog, 0, 0, 18, 12);
 		TextMesh dialogText = Text("DialogText", dialog, 0, 0, string.Empty);
 		dialogText.transform.localPosition = new Vector3(0, 0, -0.1f);
 		Camera("LevelDisplayCamera", new Vector3(0, 500, 0), -1);
@@ -138,20 +138,51 @@ public static class MissionScene {
 	}
 
 	/// <summary>
-	/// "Game" with two areas a stage each (index 0 and 1, the one a support-zone level 1 plays).
+	/// "Game" with an area a stage: index 0, whose soldiers stand and walk in turn, with a sniper;
+	/// index 1, whose soldiers run and fire, then run out (in a support-zone level its index is the
+	/// level's, the area that level plays); and at level 7 index 2, after the chopper ride.
 	/// </summary>
 	static void Game () {
 		Transform game = Add<GameLevelManager>("Game", null, 0, 0, 0).transform;
-		Area first = MakeArea("Area0", game, 0, 0);
+		Area first = MakeArea("Area0", game, 0, 0, 40);
 		first.enemyDefaultState = EnemySoldier.EnemyState.StandIdle;
-		Area second = MakeArea("Area1", game, 1, 6);
+		first.prefab_soldier.GetComponent<StatePreset>().NormalState = new[] { EnemySoldier.EnemyState.StandIdle, EnemySoldier.EnemyState.WalkIdle };
+		first.prefab_soldier.GetComponent<StatePreset>().NormalStateTime = new[] { 5f, 10f };
+		Sniper(first);
+		bool support = GameConstants.SELECTED_MISSION_TYPE == GameConstants.MISSION_TYPE.SUPPORT_ZONE;
+		int index = support ? GameConstants.LEVEL_NO : 1;
+		Area second = MakeArea("Area" + index, game, index, 6, 40);
 		second.areaIsOnAlert = true;
 		second.prefab_soldier.GetComponent<StatePreset>().State = new[] { EnemySoldier.EnemyState.RunAndFire, EnemySoldier.EnemyState.RunOut };
 		second.prefab_soldier.GetComponent<StatePreset>().StateTime = new[] { 10f, 10f };
+		// Ahead of the ride's end (30, 20, 40, heading along the last waypoints), its soldiers walking; the first comes as the ride ends.
+		if (!support && GameConstants.LEVEL_NO == 7) {
+			MakeArea("Area2", game, 2, 60, 60).EnemySoldierCreationStartTimeDelay = 16;
+		}
 	}
 
-	static Area MakeArea (string name, Transform game, int index, float x) {
-		Area area = Add<Area>(name, game, x, 0, 40);
+	/// <summary>
+	/// A sniper placed in the area on high ground, where its firing spots are moved: alerted from
+	/// the start, he stays and fires at the player, beside the area's own soldiers.
+	/// </summary>
+	static void Sniper (Area area) {
+		Vector3 high = new Vector3(-12, 6, 10);
+		area.MaxSoldierPerArea++;
+		Transform firing = area.Spots.GetChild(2);
+		for (int i = 0; i < firing.childCount; i++) {
+			firing.GetChild(i).localPosition = high;
+		}
+		GameObject s = Soldier(area.Enemies);
+		s.name = "Sniper";
+		s.transform.localPosition = high;
+		s.GetComponent<EnemySoldier>().soldierType = EnemySoldierType.SNIPER;
+		s.GetComponent<EnemySoldier>().isAlerted = true;
+		s.GetComponent<StatePreset>().StateTime = new[] { 600f };
+		s.SetActive(true);
+	}
+
+	static Area MakeArea (string name, Transform game, int index, float x, float z) {
+		Area area = Add<Area>(name, game, x, 0, z);
 		area.gameObject.tag = "Area";
 		area.areaIndex = index;
 		area.enemyLimitType = Area.EnemyLimit.LimitToTotalKillTarget;
@@ -216,7 +247,10 @@ public static class MissionScene {
 		b.AddComponent<Rigidbody>().useGravity = false;
 		b.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 0.3f);
 		bullet.bulletMesh = Add<MeshRenderer>("BulletMesh", b.transform, 0, 0, 0).gameObject;
-		Camera("BulletCamera", Vector3.zero, 1).transform.parent = b.transform;
+		// It looks along the flight, the bullet's local -z.
+		Transform cam = Camera("BulletCamera", Vector3.zero, 1).transform;
+		cam.parent = b.transform;
+		cam.localRotation = Quaternion.Euler(0, 180, 0);
 		bullet.bulletTailObject = Make("BulletTrail", b.transform, 0, 0, 0.5f);
 		bullet.MuzzleFlash = Add<ParticleSystem>("BulletMuzzleFlash", b.transform, 0, 0, 0);
 		bullet.muzzleFlashPlaybackSpeed = 1;

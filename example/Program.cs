@@ -19,7 +19,8 @@ public static class Program {
 
 	/// <summary>
 	/// Registers the scenes and loads the one named (default Loader). For Mission the next two
-	/// arguments set the mission type and level, as the region selection screen would.
+	/// arguments set the mission type and level, as the region selection screen would, and with the
+	/// saved tutorial on the mission's tutorial starts (step 7), as the screens leading into it would.
 	/// </summary>
 	public static void Start (params string[] args) {
 		Engine.RegisterScene("Loader", LoaderScene.Build);
@@ -29,6 +30,9 @@ public static class Program {
 		if (scene == "Mission" && args.Length > 2) {
 			GameConstants.SELECTED_MISSION_TYPE = (GameConstants.MISSION_TYPE)Enum.Parse(typeof(GameConstants.MISSION_TYPE), args[1]);
 			GameConstants.LEVEL_NO = int.Parse(args[2]);
+		}
+		if (scene == "Mission" && GameConstants.isTutorialEnabled()) {
+			GameConstants.TUTORIAL_TAG = 7;
 		}
 		Engine.LoadScene(scene);
 		// The first moments, before the player acts: the loads, the scripts' Start and the opening animations run.

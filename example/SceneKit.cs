@@ -18,11 +18,11 @@ public static class SceneKit {
 	}
 
 	/// <summary>
-	/// A tappable object: a box collider the given size around its position.
+	/// A tappable object: one box collider (the component itself, where it is one) the given size around its position.
 	/// </summary>
 	public static T Tappable<T> (string name, Transform parent, float x, float y, float width, float height) where T : Component {
 		T c = Add<T>(name, parent, x, y, 0);
-		c.gameObject.AddComponent<BoxCollider>().size = new Vector3(width, height, 0.1f);
+		(c as BoxCollider ?? c.gameObject.AddComponent<BoxCollider>()).size = new Vector3(width, height, 0.1f);
 		return c;
 	}
 

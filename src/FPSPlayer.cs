@@ -11,6 +11,7 @@ public class FPSPlayer : MonoBehaviour {
 	float maxHealth;
 	bool lastHold;
 	Bullet bullet;
+	Camera bulletCamera;
 	PlayerGUI gui;
 
 	void Awake () {
@@ -69,6 +70,8 @@ public class FPSPlayer : MonoBehaviour {
 		GameObject b = (GameObject)Instantiate (bulletPrefab, ray.origin, Quaternion.LookRotation (ray.origin - hit.collider.transform.position));
 		b.SetActive (true);
 		bullet = b.GetComponent<Bullet> ();
+		// Child 1, the follow camera, which the bullet lets go of near the target.
+		bulletCamera = b.transform.GetChild (1).GetComponent<Camera> ();
 		bullet.setTargetObject (hit);
 		bullet.SetControllers (gui.Controllers);
 		gui.SetControlsActive (false);
@@ -77,6 +80,9 @@ public class FPSPlayer : MonoBehaviour {
 	}
 
 	void BulletGone () {
+		// The view comes back to the player's camera.
+		if (bulletCamera)
+			Destroy (bulletCamera.gameObject);
 		if (GamePlay.Running ()) {
 			// A bullet that met anything else left time slowed.
 			Time.timeScale = 1;

@@ -34,7 +34,6 @@ public class GamePlay : MonoBehaviour {
 		}
 		if (Tutorial (7)) {
 			GameConstants.TUTORIAL_TAG = 8;
-			TutorialButtons[0].SetActive (true);
 			if (gui.beginScreen)
 				gui.beginScreen.gameObject.SetActive (false);
 		}
@@ -47,8 +46,9 @@ public class GamePlay : MonoBehaviour {
 			gui.beginScreen.gameObject.SetActive (false);
 		gui.Controllers.SetActive (true);
 		gui.SetControlsActive (true);
-		// The tutorial reveals zoom (step 8 drag) and fire (step 11) itself.
+		// The tutorial shows its first hint, and reveals zoom (step 8 drag) and fire (step 11) itself.
 		if (Tutorial (8)) {
+			TutorialButtons[0].SetActive (true);
 			gui.FireButton.SetActive (false);
 			gui.ZoomButton.SetActive (false);
 		}
@@ -121,12 +121,13 @@ public class GamePlay : MonoBehaviour {
 		}
 	}
 
-	// Only the first end counts: it stops the areas.
+	// Only the first end counts: it stops the areas and takes the controls away.
 	bool End () {
 		if (ended)
 			return false;
 		ended = true;
 		GameObject.Find ("Game").GetComponent<GameLevelManager> ().StopAreas ();
+		gui.SetControlsActive (false);
 		return true;
 	}
 }

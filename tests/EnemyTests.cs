@@ -22,6 +22,12 @@ public class EnemyTests : GameTest {
 		return s.GetComponent<EnemySoldier>();
 	}
 
+	// Level 1 of that type without the tutorial, not yet played.
+	static void Mission (string type) {
+		TutorialDone();
+		Start("Mission", type, "1");
+	}
+
 	// Level 1's three story pages, then 2 s of play: the areas start at the dialog's close.
 	void Play () {
 		Type("wait 1.5", "tap DialogPanel", "tap DialogPanel", "tap DialogPanel", "wait 2");
@@ -29,14 +35,14 @@ public class EnemyTests : GameTest {
 	}
 
 	[Fact] public void AreaSpawnsAfterItsDelayUpToItsMaxAndBudget () {
-		Start("Mission", "KILL_ZONE", "1");
+		Mission("KILL_ZONE");
 		Area a = Area("Area0");
 		a.EnemySoldierCreationStartTimeDelay = 3;
-		a.MaxSoldierPerArea = 2;
-		EnemySoldier placed = Place(a);
+		a.MaxSoldierPerArea = 3;
+		EnemySoldier sniper = a.Enemies.GetChild(0).GetComponent<EnemySoldier>(), placed = Place(a);
 		Play();
-		// Not yet at 2 s: the placed soldier has joined, detached and keeps its own state.
-		Assert.Equal(new[] { placed }, Alive(a));
+		// Not yet at 2 s: the placed soldier has joined the scene's sniper, detached and keeps its own state.
+		Assert.Equal(new[] { sniper, placed }, Alive(a));
 		Assert.Null(placed.transform.parent);
 		Assert.Equal(WalkIdle, placed.enemyState);
 		Type("wait 1.1");
@@ -45,17 +51,17 @@ public class EnemyTests : GameTest {
 		Assert.Equal(StandIdle, first.enemyState);
 		// A full spawn interval at the max, then a kill makes room for the budget's last one.
 		Type("wait 3");
-		Assert.Equal(2, Alive(a).Length);
+		Assert.Equal(3, Alive(a).Length);
 		first.Hit(1000);
 		Type("wait 3.1");
-		Assert.Equal(2, Alive(a).Length);
+		Assert.Equal(3, Alive(a).Length);
 		Alive(a).Last().Hit(1000);
 		Type("wait 3.1");
-		Assert.Equal(new[] { placed }, Alive(a));
+		Assert.Equal(new[] { sniper, placed }, Alive(a));
 	}
 
 	[Fact] public void KillsAreRemovedLaterCountedAndOpenTheNextStage () {
-		Start("Mission", "KILL_ZONE", "1");
+		Mission("KILL_ZONE");
 		EnemySoldier[] p = { Place(Area("Area0")), Place(Area("Area0")) }, q = { Place(Area("Area1")), Place(Area("Area1")) };
 		Play();
 		p[0].Hit(1000);
@@ -77,12 +83,9 @@ public class EnemyTests : GameTest {
 	}
 
 	[Fact] public void SoldierStandsWalksHoldsWhilePausedAndOnAlertFiresAtThePlayer () {
-		Start("Mission", "KILL_ZONE", "1");
-		StatePreset preset = Area("Area0").prefab_soldier.GetComponent<StatePreset>();
-		preset.NormalState = new[] { WalkIdle };
-		preset.NormalStateTime = new[] { 30f };
+		Mission("KILL_ZONE");
 		Play();
-		EnemySoldier s = Alive(Area("Area0"))[0];
+		EnemySoldier s = Alive(Area("Area0")).Last();
 		EnemyFireManager fire = s.GetComponent<EnemyFireManager>();
 		Transform t = s.transform;
 		s.Idle(1);
@@ -91,9 +94,9 @@ public class EnemyTests : GameTest {
 		Assert.Equal(StandIdle, s.enemyState);
 		Assert.Equal(at, t.position);
 		// Then its preset's next normal state: a walk from spot to spot (x -3, then toward 3).
-		Type("wait 2.1");
+		Type("wait 1.6");
 		Assert.Equal(WalkIdle, s.enemyState);
-		Assert.Equal(-3, t.position.x, 3);
+		Assert.InRange(t.position.x, -3, -2.9f);
 		Type("wait 0.5");
 		at = t.position;
 		Assert.InRange(at.x, -2.2f, -1.8f);
@@ -102,25 +105,23 @@ public class EnemyTests : GameTest {
 		Assert.Equal(at, t.position);
 		Assert.True(fire.fireTimer.isPaused);
 		GameConstants.isGamePaused = false;
+		// Alerted, it runs to the area's firing spot, the sniper's high ground (-12, 6, 50), and faces the player.
 		s.Alert();
-		Type("wait 0.5");
+		Type("wait 3");
 		Assert.False(fire.fireTimer.isPaused);
 		Assert.Equal(RunAndFire, s.enemyState);
-		Assert.Equal(new Vector3(0, 0, 40), t.position);
-		Assert.Equal(new Vector3(0, 0, -1), t.forward);
+		Assert.Equal(new Vector3(-12, 6, 50), t.position);
+		Assert.True(Vector3.Angle(t.forward, -t.position) < 1);
 		Assert.True(fire.fireStartTimer.isStarted);
 		Assert.True(s.animation.IsPlaying("shoot"));
 		s.Stop();
 		Assert.False(fire.fireStartTimer.isStarted || fire.muzzleFlash.activeSelf);
 	}
 
-	[Theory]
-	[InlineData(EnemySoldierType.SOLDIER)]
-	[InlineData(EnemySoldierType.SNIPER)]
-	public void SoldiersShootThePlayer (EnemySoldierType type) {
-		Start("Mission", "SUPPORT_ZONE", "1");
+	// The sniper's hits: MissionEndTests, by play.
+	[Fact] public void SoldiersShootThePlayer () {
+		Mission("SUPPORT_ZONE");
 		Transform prefab = Area("Area1").prefab_soldier;
-		prefab.GetComponent<EnemySoldier>().soldierType = type;
 		prefab.GetComponent<EnemySoldier>().health = 50;
 		prefab.GetComponent<EnemyFireManager>().fireStartTimerDelay = 0.5f;
 		EnemySoldier placed = Place(Area("Area1"));
@@ -142,12 +143,9 @@ public class EnemyTests : GameTest {
 			if (player.health < health)
 				hits.Add(health - player.health);
 		}
-		Assert.All(hits, d => Assert.Equal(type == EnemySoldierType.SNIPER ? 20 : 2, d));
+		Assert.All(hits, d => Assert.Equal(2, d));
 		Assert.Equal(player.health / 100, GameObject.Find("HealthFill").transform.localScale.x, 4);
-		if (type == EnemySoldierType.SNIPER)
-			Assert.Equal(new[] { 2, 2 }, new[] { shots, hits.Count });
-		else
-			Assert.InRange(hits.Count, 1, shots / 3);
+		Assert.InRange(hits.Count, 1, shots / 3);
 	}
 
 	[Fact] public void HitKillsAtZeroHealthIntoItsRagdoll () {
@@ -170,7 +168,7 @@ public class EnemyTests : GameTest {
 	[InlineData(true)]
 	[InlineData(false)]
 	public void EscapeIsRemovedAndFailsTheMissionWhenEnabled (bool enabled) {
-		Start("Mission", "SUPPORT_ZONE", "1");
+		Mission("SUPPORT_ZONE");
 		Area a = Area("Area1");
 		a.isEscapeGameOverEnabled = enabled;
 		a.prefab_soldier.GetComponent<StatePreset>().State = new[] { RunOut };

@@ -64,9 +64,11 @@ public abstract class GameTest : IDisposable {
 	}
 
 	/// <summary>
-	/// A mission from its start, past the first story page (three taps on level 1), running.
+	/// A mission from its start with the tutorial off, past the first story page (three taps on
+	/// level 1), running.
 	/// </summary>
 	protected void StartMission (string type = "KILL_ZONE", int level = 1) {
+		TutorialDone();
 		Start("Mission", type, level + string.Empty);
 		Type("wait 1.5");
 		for (int i = 0; i < 8 && GameObject.Find("DialogPanel"); i++) {
@@ -74,6 +76,21 @@ public abstract class GameTest : IDisposable {
 		}
 		Type("wait 2");
 		Assert.True(GameConstants.isGameStarted);
+	}
+
+	// Kills n soldiers as they come, as the bullet does.
+	protected void Kill (int n) {
+		for (int i = 0; n > 0 && i < 60; i++) {
+			foreach (GameObject s in GameObject.FindGameObjectsWithTag("EnemySoldier")) {
+				EnemySoldier e = s.GetComponent<EnemySoldier>();
+				if (n > 0 && !e.isDestroyed) {
+					e.Hit(1000);
+					n--;
+				}
+			}
+			Type("wait 0.2");
+		}
+		Assert.Equal(0, n);
 	}
 
 	protected static T Find<T> (string name) where T : Component {

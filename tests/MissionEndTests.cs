@@ -12,25 +12,11 @@ public class MissionEndTests : GameTest {
 		return Find<TextMesh>(name).text;
 	}
 
-	// Kills n soldiers as they come, as the bullet does.
-	void Kill (int n) {
-		for (int i = 0; n > 0 && i < 60; i++) {
-			foreach (GameObject s in GameObject.FindGameObjectsWithTag("EnemySoldier")) {
-				EnemySoldier e = s.GetComponent<EnemySoldier>();
-				if (n > 0 && !e.isDestroyed) {
-					e.Hit(1000);
-					n--;
-				}
-			}
-			Type("wait 0.2");
-		}
-		Assert.Equal(0, n);
-	}
-
-	// The failed dialog: Restart in Next's place, time frozen.
+	// The failed dialog: Restart in Next's place, time frozen, the controls gone.
 	static void AssertFailed () {
 		Assert.Equal(Lost, GameConstants.MISSION_STATUS);
 		Assert.True(Active("FailedBg") && !Active("SuccessBg") && !Active("NextButton") && Time.timeScale == 0);
+		Assert.False(Active("FireButton") || Active("ZoomButton") || Active("PauseButton"));
 		Assert.Equal(Dialog().NextButton.transform.position, Dialog().RestartButton.transform.position);
 	}
 
@@ -47,7 +33,7 @@ public class MissionEndTests : GameTest {
 		Find<FPSPlayer>("Player").ApplyDamage(100);
 		Assert.Contains("interstitial", Type("wait 1.1"));
 		Assert.Equal(Won, GameConstants.MISSION_STATUS);
-		Assert.True(Active("SuccessBg") && Active("NextButton") && !Active("FailedBg"));
+		Assert.True(Active("SuccessBg") && Active("NextButton") && !Active("FailedBg") && !Active("PauseButton"));
 		Assert.Equal(2050, PlayerPrefs.GetInt("totalcash"));
 		Assert.Equal(new[] { "2050", "900", "50", "1050" }, new[] { Text("TotalCash"), Text("ObjectiveCash"), Text("OtherBonusCash"), Text("TotalMissionCash") });
 		Assert.Matches("^0[0-2]:[0-5][0-9]$", Text("PlayTime"));
@@ -61,15 +47,16 @@ public class MissionEndTests : GameTest {
 	}
 
 	[Fact]
-	public void DeathFailsAndPaysFailureCash () {
+	public void TheSniperKillsAPlayerWhoDoesNotShootForFailureCash () {
 		PlayerPrefs.SetInt("totalcash", 1000);
 		StartMission("KILL_ZONE", 2);
 		Find<PlayerGUI>("Player").headshotCashValue = 30;
 		FPSPlayer player = Find<FPSPlayer>("Player");
-		player.ApplyDamage(60);
+		Type("wait 14");
+		Assert.Equal(20, player.health);
+		Assert.Equal(0.2f, Find<Transform>("HealthFill").localScale.x, 3);
 		Assert.Equal(GameConstants.MISSION_STATUS_ENUM.Playing, GameConstants.MISSION_STATUS);
-		player.ApplyDamage(40);
-		Type("wait 1.1");
+		Type("wait 3.6");
 		AssertFailed();
 		Assert.True(Find<Area>("Area0").isStopped());
 		Assert.Equal(1130, PlayerPrefs.GetInt("totalcash"));
@@ -97,18 +84,18 @@ public class MissionEndTests : GameTest {
 	}
 
 	[Fact]
-	public void SupportZoneLossAndWin () {
+	public void SupportZoneLevelsPlayTheirAreaLostByAnEscapeOrWon () {
 		PlayerPrefs.SetInt("3_support_mission_in_a_row", 2);
 		GameConstants.lastLevelIndex = 5;
-		StartMission("SUPPORT_ZONE");
-		Find<GamePlay>("Player").PlayerEscapeCallback();
-		Type("wait 1.1");
+		StartMission("SUPPORT_ZONE", 3);
+		Assert.True(Active("Area3"));
+		Type("wait 15");
 		AssertFailed();
 		Assert.Equal(new[] { 0, 100 }, new[] { PlayerPrefs.GetInt("3_support_mission_in_a_row"), PlayerPrefs.GetInt("totalcash") });
 		Type("tap HomeButton");
 		Assert.True(Application.loadedLevelName == "MainMenu" && GameConstants.lastLevelIndex == 0 && Time.timeScale == 1);
 		// Only the level's area plays: its kills win.
-		StartMission("SUPPORT_ZONE");
+		StartMission("SUPPORT_ZONE", 8);
 		Kill(2);
 		Assert.Equal(Won, GameConstants.MISSION_STATUS);
 	}
@@ -135,11 +122,6 @@ public class MissionEndTests : GameTest {
 
 	[Fact]
 	public void GameOverButtons () {
-		StartMission();
-		Find<PlayerGUI>("Player").MissionComplete();
-		Type("tap NextButton");
-		Assert.True(Application.loadedLevelName == "MainMenu" && GameConstants.lastLevelIndex == 1 && GameConstants.TUTORIAL_TAG == 2);
-		TutorialDone();
 		StartMission("SEARCH_ATTACK", 8);
 		GamePlay play = Find<GamePlay>("Player");
 		GameConstants.MISSION_STATUS = Won;

@@ -10,6 +10,7 @@ public class MissionStartTests : GameTest {
 	[Fact]
 	public void LoadingSetsTheLevelsValues () {
 		RegionSelectionScript.GameTimeSeconds[2] = 7;
+		TutorialDone();
 		try {
 			Start("Mission", "KILL_ZONE", "3");
 		} finally {
@@ -27,6 +28,7 @@ public class MissionStartTests : GameTest {
 
 	[Fact]
 	public void StoryPagesThenTheMissionStarts () {
+		TutorialDone();
 		Start("Mission", "KILL_ZONE", "1");
 		string[] pages = Find<GameMessageHandler>("Player").dialogDescriptionArray[0][0];
 		Assert.Contains(pages[0].Replace("\n", " "), Type("wait 1", "look"));
@@ -42,9 +44,12 @@ public class MissionStartTests : GameTest {
 	}
 
 	[Fact]
-	public void StartMissionButtonStartsIt () {
+	public void APageTakesEveryTapThenStartMissionButtonStartsIt () {
+		TutorialDone();
 		Start("Mission", "KILL_ZONE", "1");
-		Type("tap StartMissionButton");
+		Assert.Contains("no camera shows StartMissionButton", Type("tap StartMissionButton"));
+		Assert.False(GameConstants.isGameStarted);
+		Type("tap DialogPanel", "tap DialogPanel", "tap DialogPanel", "tap StartMissionButton");
 		Assert.True(GameConstants.isGameStarted && !GameConstants.isGamePaused && Active("FireButton"));
 		Assert.False(Active("BeginScreen"));
 	}
@@ -77,28 +82,27 @@ public class MissionStartTests : GameTest {
 	}
 
 	[Fact]
-	public void LaterStagePageHoldsThenResumesOrEnds () {
+	public void Level7PagesHoldPlayTheChopperRidesToTheLastAreaThenTheLastPageWins () {
 		StartMission("KILL_ZONE", 7);
-		Type("tap ZoomButton");
-		FPSPlayer player = Find<FPSPlayer>("Player");
-		Assert.True(player.zoomed);
-		GameMessageHandler messages = Find<GameMessageHandler>("Player");
-		Assert.True(messages.ShowNextMessage());
-		Type("wait 0.5");
-		Assert.True(GameConstants.isGamePaused && !player.zoomed);
+		string[][] pages = Find<GameMessageHandler>("Player").dialogDescriptionArray[6];
+		// Area0 cleared: its page holds play.
+		Kill(2);
+		Type("wait 1.5");
 		string clock = Clock();
 		Type("wait 2");
-		Assert.Equal(clock, Clock());
-		Assert.Contains(messages.dialogDescriptionArray[6][1][0].Replace("\n", " "), Type("look"));
+		Assert.True(GameConstants.isGamePaused && clock == Clock());
+		Assert.Contains(pages[1][0].Replace("\n", " "), Type("look"));
 		Assert.False(Active("FireButton"));
 		Type("tap DialogPanel", "wait 1.5");
-		Assert.True(!GameConstants.isGamePaused && Active("FireButton"));
-		// The last area cleared: its page, then the win, as Area calls them.
-		messages.ShowNextMessage();
-		for (int i = 0; i < 4; i++) {
-			Find<GamePlay>("Player").EnemyOnDestroyCallback();
-		}
-		Type("wait 2.5");
+		Assert.True(!GameConstants.isGamePaused && Active("FireButton") && Active("Area1"));
+		// Area1 cleared: the chopper page, then the ride to the last area.
+		Kill(2);
+		Assert.Contains(pages[2][0].Replace("\n", " "), Type("wait 1.5", "look"));
+		Type("tap DialogPanel", "wait 15");
+		Assert.Equal(GameObject.Find("Waypoint3").transform.position, GameObject.Find("Chopper").transform.position);
+		Assert.True(Active("Area2") && !Active("Area1"));
+		Kill(2);
+		Assert.Contains(pages[3][0].Replace("\n", " "), Type("wait 1.5", "look"));
 		Assert.False(Active("GameOverDialog"));
 		Type("tap DialogPanel", "wait 2.5");
 		Assert.True(Active("SuccessBg"));

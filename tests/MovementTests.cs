@@ -49,6 +49,7 @@ public class MovementTests : GameTest {
 	}
 
 	[Fact] public void Level8CutScenePlaysAtTheStartAndStopsWithAFadeOnTheDialogsClose () {
+		TutorialDone();
 		Start("Mission", "KILL_ZONE", "8");
 		Animation clip = Find<Animation>("CutScene");
 		Assert.True(Active("CutSceneProp") && clip.IsPlaying("cutscene"));

@@ -36,22 +36,26 @@ public class PlayerTests : GameTest {
 		Assert.True(player.zoomed);
 	}
 
-	[Fact] public void FireSendsTheBulletCameraToKillWithAHeadshot () {
+	[Fact] public void FireSendsTheBulletCameraToKillWithAHeadshotThenTheViewComesBack () {
 		StartMission();
-		EnemySoldier soldier = GameObject.FindGameObjectWithTag("EnemySoldier").GetComponent<EnemySoldier>();
+		EnemySoldier soldier = Find<EnemySoldier>("Soldier(Clone)");
 		// The head is 0.45 above the camera's height, 40 ahead: 0.65 degree up, 39 pixels zoomed.
 		Type("tap ZoomButton", "drag 300 300 300 339", "tap FireButton");
 		Assert.True(Active("Bullet(Clone)"));
 		Assert.Equal(0.05f, Time.timeScale, 4);
 		Assert.False(Active("FireButton") || Find<FPSPlayer>("Player").zoomed);
-		Type("wait 5.5");
+		// The bullet camera looks along the flight, at the soldiers, not back at the player.
+		string seen = Type("wait 1", "look");
+		Assert.Contains("tap Head", seen);
+		Assert.DoesNotContain("tap Player", seen);
+		Type("wait 4.5");
 		Assert.True(soldier.isDestroyed);
 		Assert.Equal(EnemySoldier.EnemyDeathReason.Headshot, soldier.deathReason);
 		Assert.True(Active("HeadshotBanner(Clone)"));
 		Type("wait 1");
 		Assert.Equal(1, Time.timeScale);
 		Type("wait 4");
-		Assert.False(Active("Bullet(Clone)"));
+		Assert.False(Active("Bullet(Clone)") || Active("BulletCamera"));
 		Assert.True(Active("FireButton"));
 	}
 
@@ -82,28 +86,33 @@ public class PlayerTests : GameTest {
 		Assert.Equal(10, player.MouseLookComponent.rotationY, 3);
 	}
 
-	[Fact] public void TutorialStepsLookZoomFireThenWin () {
-		GameConstants.TUTORIAL_TAG = 7;
-		StartMission();
+	[Fact] public void FreshInstallPlaysTheTutorialLookZoomFireThenNextToTheMenu () {
+		Start("Mission", "KILL_ZONE", "1");
+		Type("wait 1.5", "tap DialogPanel", "tap DialogPanel", "tap DialogPanel");
+		Assert.False(Active("TutorialHint1") || Active("BeginScreen"));
+		Type("wait 1.6");
 		Assert.Equal(8, GameConstants.TUTORIAL_TAG);
 		Assert.True(Active("TutorialHint1"));
 		Assert.False(Active("ZoomButton") || Active("FireButton"));
-		Type("drag 300 300 400 300");
+		Type("drag 300 300 310 300");
 		Assert.Equal(9, GameConstants.TUTORIAL_TAG);
 		Assert.True(Active("TutorialHint2") && Active("ZoomButton") && !Active("TutorialHint1"));
 		Type("tap ZoomButton");
 		Assert.Equal(11, GameConstants.TUTORIAL_TAG);
-		Assert.False(Find<BoxCollider>("ZoomButton").enabled || Active("TutorialHint2"));
+		Assert.False(Active("TutorialHint2"));
 		Assert.True(Active("FireButton") && Active("TutorialHint3"));
-		Type("tap FireButton");
+		// The zoom button is locked: a tap no longer reaches it.
+		Type("tap ZoomButton");
+		Assert.True(Find<FPSPlayer>("Player").zoomed);
+		Type("tap FireButton", "wait 10");
 		Assert.Equal(12, GameConstants.TUTORIAL_TAG);
 		Assert.False(Active("TutorialHint3"));
-		GamePlay play = Find<GamePlay>("Player");
-		play.StartCoroutine(play.MissionComplete(0));
-		Type("wait 0.1");
-		Assert.False(Active("RestartButton") || Active("HomeButton") || Active("TutorialHint1") || Active("TutorialHint2"));
+		Kill(3);
+		Type("wait 1.5");
+		Assert.True(Active("SuccessBg") && Active("NextButton"));
+		Assert.False(Active("RestartButton") || Active("HomeButton"));
 		Type("tap NextButton");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.Equal(2, GameConstants.TUTORIAL_TAG);
+		Assert.Equal(new[] { 1, 2 }, new[] { GameConstants.lastLevelIndex, GameConstants.TUTORIAL_TAG });
 	}
 }
