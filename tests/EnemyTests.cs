@@ -94,9 +94,9 @@ public class EnemyTests : GameTest {
 		Assert.Equal(StandIdle, s.enemyState);
 		Assert.Equal(at, t.position);
 		// Then its preset's next normal state: a walk from spot to spot (x -3, then toward 3).
-		Type("wait 1.6");
+		Type("wait 1.64");
 		Assert.Equal(WalkIdle, s.enemyState);
-		Assert.InRange(t.position.x, -3, -2.9f);
+		Assert.Equal(-3, t.position.x, 3);
 		Type("wait 0.5");
 		at = t.position;
 		Assert.InRange(at.x, -2.2f, -1.8f);
