@@ -140,7 +140,8 @@ public static class MissionScene {
 	/// <summary>
 	/// "Game" with an area a stage: index 0, whose soldiers stand and walk in turn, with a sniper;
 	/// index 1, whose soldiers run and fire, then run out (in a support-zone level its index is the
-	/// level's, the area that level plays); and at level 7 index 2, after the chopper ride.
+	/// level's, the area that level plays, and it lies beside the ride, the support path's or at
+	/// level 8 the chopper's, within the look limits); and at level 7 index 2, after the chopper ride.
 	/// </summary>
 	static void Game () {
 		Transform game = Add<GameLevelManager>("Game", null, 0, 0, 0).transform;
@@ -151,7 +152,7 @@ public static class MissionScene {
 		Sniper(first);
 		bool support = GameConstants.SELECTED_MISSION_TYPE == GameConstants.MISSION_TYPE.SUPPORT_ZONE;
 		int index = support ? GameConstants.LEVEL_NO : 1;
-		Area second = MakeArea("Area" + index, game, index, 6, 40);
+		Area second = MakeArea("Area" + index, game, index, support ? 40 : 6, support ? 10 : 40);
 		second.areaIsOnAlert = true;
 		second.prefab_soldier.GetComponent<StatePreset>().State = new[] { EnemySoldier.EnemyState.RunAndFire, EnemySoldier.EnemyState.RunOut };
 		second.prefab_soldier.GetComponent<StatePreset>().StateTime = new[] { 10f, 10f };

@@ -84,7 +84,7 @@ public class MissionEndTests : GameTest {
 	}
 
 	[Fact]
-	public void SupportZoneLevelsPlayTheirAreaLostByAnEscapeOrWon () {
+	public void SupportZoneLevelsPlayTheirAreaLostByAnEscapeOrWonByAimedShots () {
 		PlayerPrefs.SetInt("3_support_mission_in_a_row", 2);
 		GameConstants.lastLevelIndex = 5;
 		StartMission("SUPPORT_ZONE", 3);
@@ -94,10 +94,35 @@ public class MissionEndTests : GameTest {
 		Assert.Equal(new[] { 0, 100 }, new[] { PlayerPrefs.GetInt("3_support_mission_in_a_row"), PlayerPrefs.GetInt("totalcash") });
 		Type("tap HomeButton");
 		Assert.True(Application.loadedLevelName == "MainMenu" && GameConstants.lastLevelIndex == 0 && Time.timeScale == 1);
-		// Only the level's area plays: its kills win.
-		StartMission("SUPPORT_ZONE", 8);
-		Kill(2);
-		Assert.Equal(Won, GameConstants.MISSION_STATUS);
+		// Only the level's area plays, beside the ride (at level 8 the chopper's): its soldiers, shot as they come, win.
+		foreach (int level in new[] { 3, 8 }) {
+			StartMission("SUPPORT_ZONE", level);
+			Shoot();
+			Shoot();
+			Type("wait 1.5");
+			Assert.True(Active("SuccessBg"));
+			Assert.Equal("500", Text("ObjectiveCash"));
+		}
+	}
+
+	// Waits for a soldier with no body left beside him (the dead stay 5 s where the next comes), turns the view onto
+	// his body by drags, leading as the ride turns the view, fires and waits until the view comes back.
+	void Shoot () {
+		EnemySoldier[] s = { };
+		for (int i = 0; i < 50 && (s.Length != 1 || s[0].isDestroyed); i++) {
+			Type("wait 0.2");
+			s = System.Array.ConvertAll(GameObject.FindGameObjectsWithTag("EnemySoldier"), o => o.GetComponent<EnemySoldier>());
+		}
+		Vector3 lead = Vector3.zero, aim = Aim(s[0].transform.position + Vector3.up * 0.9f);
+		for (int i = 0; i < 4; i++) {
+			Vector3 move = new Vector3(Mathf.Clamp(aim.x + lead.x, -600, 600), Mathf.Clamp(aim.y + lead.y, -430, 430), 0);
+			Type(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} {1} {2} {3}", 450 - move.x / 2, 385 - move.y / 2, 450 + move.x / 2, 385 + move.y / 2));
+			Vector3 now = Aim(s[0].transform.position + Vector3.up * 0.9f);
+			lead = now - aim + move;
+			aim = now;
+		}
+		Type("tap FireButton", "wait 10");
+		Assert.True(s[0].isDestroyed);
 	}
 
 	[Fact]
@@ -156,5 +181,12 @@ public class MissionEndTests : GameTest {
 		gui.MissionComplete();
 		Assert.False(rate.activeSelf);
 		Assert.Equal(-1, PlayerPrefs.GetInt("rateus"));
+	}
+
+	// The drag, in pixels, that turns the view onto the point: 20 a degree, unzoomed.
+	static Vector3 Aim (Vector3 point) {
+		Transform cam = Camera.main.transform;
+		Vector3 d = Quaternion.Inverse(cam.rotation) * (point - cam.position);
+		return new Vector3((float)System.Math.Atan2(d.x, d.z), (float)System.Math.Atan2(d.y, new Vector3(d.x, 0, d.z).magnitude), 0) * Mathf.Rad2Deg * 20;
 	}
 }
