@@ -113,11 +113,11 @@ public class MissionEndTests : GameTest {
 			Type("wait 0.2");
 			s = System.Array.ConvertAll(GameObject.FindGameObjectsWithTag("EnemySoldier"), o => o.GetComponent<EnemySoldier>());
 		}
-		Vector3 lead = Vector3.zero, aim = Aim(s[0].transform.position + Vector3.up * 0.9f);
+		Vector3 lead = Vector3.zero, aim = Aim(s[0]);
 		for (int i = 0; i < 4; i++) {
 			Vector3 move = new Vector3(Mathf.Clamp(aim.x + lead.x, -600, 600), Mathf.Clamp(aim.y + lead.y, -430, 430), 0);
 			Type(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} {1} {2} {3}", 450 - move.x / 2, 385 - move.y / 2, 450 + move.x / 2, 385 + move.y / 2));
-			Vector3 now = Aim(s[0].transform.position + Vector3.up * 0.9f);
+			Vector3 now = Aim(s[0]);
 			lead = now - aim + move;
 			aim = now;
 		}
@@ -183,10 +183,10 @@ public class MissionEndTests : GameTest {
 		Assert.Equal(-1, PlayerPrefs.GetInt("rateus"));
 	}
 
-	// The drag, in pixels, that turns the view onto the point: 20 a degree, unzoomed.
-	static Vector3 Aim (Vector3 point) {
+	// The drag, in pixels, that turns the view onto the soldier's body: 20 a degree, unzoomed.
+	static Vector3 Aim (EnemySoldier s) {
 		Transform cam = Camera.main.transform;
-		Vector3 d = Quaternion.Inverse(cam.rotation) * (point - cam.position);
+		Vector3 d = Quaternion.Inverse(cam.rotation) * (s.transform.position + Vector3.up * 0.9f - cam.position);
 		return new Vector3((float)System.Math.Atan2(d.x, d.z), (float)System.Math.Atan2(d.y, new Vector3(d.x, 0, d.z).magnitude), 0) * Mathf.Rad2Deg * 20;
 	}
 }
