@@ -328,9 +328,9 @@ public class Area : MonoBehaviour
 		GameObject prefab_timer = GameObject.FindGameObjectWithTag("Timer");
 		
 		GameObject newTimer = (GameObject) Instantiate(prefab_timer, Vector3.zero, Quaternion.identity);
-		// Clearing the clone's tag keeps later lookups by the Timer tag returning the template
+		// Untagging the clone keeps later lookups by the Timer tag returning the template
 		// rather than a clone.
-		newTimer.tag = string.Empty;
+		newTimer.tag = "Untagged";
 		Timer comp = (Timer) newTimer.GetComponent("Timer");
 		comp.SetTimeDuration(delay_);
 		

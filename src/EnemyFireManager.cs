@@ -35,7 +35,7 @@ public class EnemyFireManager : MonoBehaviour
 				fireStartTimer = CreateTimer(fireStartTimerDelay);
 				burstTimer = CreateTimer(burstTimerDelay);
 				
-				fireTimer = CreateTimer(fireStartTimerDelay);
+				fireTimer = CreateTimer(fireTimerDelay);
 				
 				soldier = transform.GetComponent<EnemySoldier>();
 				
@@ -78,6 +78,11 @@ public class EnemyFireManager : MonoBehaviour
                 StopTimers();
                 Hide();
                 lookAtPlayer = false;
+                if (isStartedFiring)
+                {
+                        soldier.GetArea().firingSoldiersCount--;
+                        isStartedFiring = false;
+                }
 		}
 		
 		void Update()
@@ -187,6 +192,7 @@ public class EnemyFireManager : MonoBehaviour
 												fireStartTimer.StartTimer();
 												
 												isStartedFiring = false;
+												soldier.GetArea().firingSoldiersCount--;
 										}
 										
 										else
@@ -238,7 +244,7 @@ public class EnemyFireManager : MonoBehaviour
 				GameObject clone = (GameObject) Instantiate (timerPrefab, new Vector3(0, 0, 0), Quaternion.identity);
 				// The clone drops the Timer tag, so later CreateTimer searches do not find a
 				// clone.
-				clone.tag = "";
+				clone.tag = "Untagged";
 				
 				Timer timer = (Timer) clone.GetComponent("Timer");
 				timer.SetTimeDuration(delay_);

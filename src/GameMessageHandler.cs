@@ -107,7 +107,7 @@ public class GameMessageHandler : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		if (Input.GetKeyDown (KeyCode.J)) {
+		if (Input.GetKeyDown (KeyCode.J) && GameObject.Find ("ChopperPlayerPosition")) {
 			
 			transform.GetComponent<FPSPlayer>().enableUseGravity = false;
 			transform.GetComponent<FPSPlayer>().rigidbody.useGravity = false;
@@ -305,8 +305,8 @@ public class GameMessageHandler : MonoBehaviour {
 			LevelLoadFadeobj.layer = 14;
 			LevelLoadFadeobj.AddComponent <GUITexture> ();
 			LevelLoadFadeobj.transform.position = new Vector3 (0.5f, 0.5f, 1000f);
-			LevelLoadFadeobj.guiTexture.texture = tex;
 		}
+		LevelLoadFadeobj.guiTexture.texture = tex;
 		DontDestroyOnLoad (tex);
 		
 		if (fadeIn)
@@ -342,27 +342,27 @@ public class GameMessageHandler : MonoBehaviour {
 	}
 
 	IEnumerator DoFadeout (float fadeLength, bool destroyTexture) {
-		Color tempColor = guiTexture.color;
+		Color tempColor = LevelLoadFadeobj.guiTexture.color;
 		tempColor.a = 0f;
-		guiTexture.color = tempColor;
+		LevelLoadFadeobj.guiTexture.color = tempColor;
 		
 		float time = 0f;
 		
 		while (time < fadeLength) {			
 			time  += Time.deltaTime;
-			tempColor.r = 145f;
-			tempColor.g = 120f;
-			tempColor.b = 100f;
+			tempColor.r = 145f / 255f;
+			tempColor.g = 120f / 255f;
+			tempColor.b = 100f / 255f;
 			// Alpha rises from 0 to 1 over fadeLength; the object is destroyed one second after
 			// the fade ends.
 			tempColor.a = Mathf.InverseLerp (0, fadeLength, time);
-			guiTexture.color = tempColor;
+			LevelLoadFadeobj.guiTexture.color = tempColor;
 			yield return 0;
 		}
 		yield return new WaitForSeconds(1.0f);
 		Destroy (LevelLoadFadeobj);
 		if (destroyTexture) {
-			Destroy (guiTexture.texture);
+			Destroy (LevelLoadFadeobj.guiTexture.texture);
 		}
 	}
 }

@@ -74,17 +74,19 @@ public class MainMenuBackgroundScroller : MonoBehaviour {
 		{
 		   ray = HudCamera.ScreenPointToRay(Input.mousePosition); 
 		
-		if (Input.GetMouseButtonDown(0))
+		if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit) && hit.collider.transform == transform.GetChild(0))
 		{       
+					fingerIndex = 0;
 					OnMouseDown();
 		}
-		else if (Input.GetMouseButton(0))
+		else if (Input.GetMouseButton(0) && fingerIndex == 0)
 		{
 					OnMouseDrag();
 		}
 		else 
 		{
 			OnTouchUp();
+			fingerIndex = -1;
 		}
 	}
 	}//void Update()

@@ -122,6 +122,11 @@ public class MainMenuScript : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        GooglePlayCenterWrapper.onSignInSucceededEvent -= onSignInSucceededEventListener;
+    }
+
     /// <summary>
     /// Swaps the sign-in button for the achievements button. It is also called directly when the
     /// player is already signed in.

@@ -128,7 +128,7 @@ public class OfferDialog : MonoBehaviour {
 
     /// <summary>
     /// After the delay, hides the dialog, opens the upgrade screen in place of hideSceneObject, and
-    /// restores the scale so the next showing starts full size.
+    /// restores the scale and the fade so the next showing starts full size and seen.
     /// </summary>
     public IEnumerator switchSceneToWeaponSelection(float time)
     {
@@ -136,6 +136,7 @@ public class OfferDialog : MonoBehaviour {
         this.transform.gameObject.SetActive(false);
         sceneSwitcher.LoadWeaponUpgradeGUI(hideSceneObject);
         this.transform.localScale = oldScale;
+        iTween.FadeTo(this.transform.gameObject, iTween.Hash("alpha", 1, "time", 0));
     }
 
 

@@ -90,6 +90,9 @@ public class MenuTests : GameTest {
 		GooglePlayCenterWrapper.signedIn = true;
 		Assert.Contains("achievements would be shown", Type("tap AchievementButton"));
 		Assert.Contains("leaderboard leaderboard_kill_board would be shown", Type("tap LeaderboardButton"));
+		// A reloaded menu's sign-in reaches its own listener only, not the destroyed menu's.
+		Reload();
+		Assert.Single(GooglePlayCenterWrapper.onSignInSucceededEvent.GetInvocationList());
 	}
 
 	[Fact] public void BackFromTheScreensWithoutScriptOpensTheMainMenuOneScreenAtATime () {

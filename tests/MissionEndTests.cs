@@ -54,6 +54,8 @@ public class MissionEndTests : GameTest {
 		FPSPlayer player = Find<FPSPlayer>("Player");
 		Type("wait 14");
 		Assert.Equal(20, player.health);
+		// His four volleys that hit have ended: only the one he is in counts him as firing.
+		Assert.Equal(1, Find<Area>("Area0").firingSoldiersCount);
 		Assert.Equal(0.2f, Find<Transform>("HealthFill").localScale.x, 3);
 		Assert.Equal(GameConstants.MISSION_STATUS_ENUM.Playing, GameConstants.MISSION_STATUS);
 		Type("wait 3.6");

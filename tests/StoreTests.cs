@@ -92,6 +92,10 @@ public class StoreTests : GameTest {
 		Assert.False(Active("OfferDialog") || Active("MainMenuGUI"));
 		Assert.Equal(Vector3.one, offer.transform.localScale);
 		Assert.False(offer.ShowWeapon(0, sw.MainMenuGUI));
+		// The next offer is seen again, not left faded out.
+		Assert.True(offer.ShowWeapon(1, sw.MainMenuGUI));
+		Type("wait 0.1");
+		Assert.Equal(1, offer.DamageText.GetComponent<Renderer>().material.color.a);
 	}
 
 	[Fact] public void OfferAfterMission () {

@@ -17,7 +17,9 @@ namespace UnityEngine {
 
 		public Transform transform { get { return tr; } }
 		public GameObject gameObject { get { return this; } }
-		public string tag { get; set; } = "Untagged";
+		string t = "Untagged";
+		// An empty tag is in no project's tag list: setting it throws, as in the engine.
+		public string tag { get { return t; } set { if (string.IsNullOrEmpty(value)) throw new Exception("Tag: " + value + " is not defined."); t = value; } }
 		public int layer { get; set; }
 		public bool activeSelf { get { return self; } }
 		public bool activeInHierarchy { get { return self && (tr.par == null || tr.par.go.activeInHierarchy); } }
