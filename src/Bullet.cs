@@ -249,34 +249,34 @@ public class Bullet : MonoBehaviour
 			
 			StartCoroutine(EnableFiring(4));
 			
-			GameObject newBulletConst = (GameObject) Instantiate(prefab_blood, targetEnemy.transform.position, Quaternion.identity);	
-			newBulletConst.transform.LookAt(UnityEngine.Camera.main.transform);
-			newBulletConst.transform.position = bulletMesh.transform.position;
+			GameObject bloodEffect = (GameObject) Instantiate(prefab_blood, targetEnemy.transform.position, Quaternion.identity);	
+			bloodEffect.transform.LookAt(UnityEngine.Camera.main.transform);
+			bloodEffect.transform.position = bulletMesh.transform.position;
 			// The blood effect sits at the mesh and faces along the raycast surface normal. It is
 			// parented to the hit collider so it follows the body, and it is removed after 4
 			// seconds.
-			newBulletConst.transform.rotation = Quaternion.FromToRotation(Vector3.forward, hit.normal);
+			bloodEffect.transform.rotation = Quaternion.FromToRotation(Vector3.forward, hit.normal);
 			
-			Destroy(newBulletConst, 4);
+			Destroy(bloodEffect, 4);
 			
-			newBulletConst.transform.parent = hit.collider.transform;
+			bloodEffect.transform.parent = hit.collider.transform;
 		}
 		
 		Destroy(transform.GetChild(2).gameObject, 3);
 		
-		MeshRenderer[] childCount = (MeshRenderer[]) transform.GetComponentsInChildren<MeshRenderer>();
-		for(int i = 0 ; i < childCount.Length ; i++)
+		MeshRenderer[] meshRenderers = transform.GetComponentsInChildren<MeshRenderer>();
+		for(int i = 0 ; i < meshRenderers.Length ; i++)
 		{
-			Destroy(childCount[i].gameObject, 3);
+			Destroy(meshRenderers[i].gameObject, 3);
 		}
 		
 		// The time scale eases to 0.01 over 0.3 real seconds. After 1.4 seconds it goes from 0.3
 		// to 1 in 0.05 seconds. ignoretimescale keeps these tweens running while time is almost
-		// stopped, and f1 is called by name, so it must keep that name and signature.
-		iTween.ValueTo(transform.gameObject, iTween.Hash("from",Time.timeScale ,"to", 0.01f , "time", 0.3f,"onupdate", "f1" , "ignoretimescale", true));
+		// stopped, and SetTimeScale is called by name, so it must keep that name and signature.
+		iTween.ValueTo(transform.gameObject, iTween.Hash("from",Time.timeScale ,"to", 0.01f , "time", 0.3f,"onupdate", "SetTimeScale" , "ignoretimescale", true));
 		
 		
-		iTween.ValueTo(transform.gameObject, iTween.Hash("from",0.3f,"to",1, "delay",1.4f, "time", 0.05f,"onupdate", "f1" , "ignoretimescale", true));
+		iTween.ValueTo(transform.gameObject, iTween.Hash("from",0.3f,"to",1, "delay",1.4f, "time", 0.05f,"onupdate", "SetTimeScale" , "ignoretimescale", true));
 		
 		if(enemySoldier.deathReason == EnemySoldier.EnemyDeathReason.Headshot)
 		{
@@ -304,16 +304,16 @@ public class Bullet : MonoBehaviour
 	
 	/// <summary>
 	/// Walks from the collider up through its parents. The first match also sets enemySoldier as a
-	/// side effect, and typeName is trimmed before comparing.
+	/// side effect, and tagName is trimmed before comparing.
 	/// </summary>
-	public bool FindTagOfParentObject(string typeName, Collider collider_)
+	public bool FindTagOfParentObject(string tagName, Collider collider_)
 	{
 		Transform t = collider_.transform ;
 		
 		int counter = 0 ;
 		while(t != null)
 		{
-			if(t.tag == typeName.Trim())
+			if(t.tag == tagName.Trim())
 			{
 				enemySoldier = t.GetComponent<EnemySoldier>();
 				return true;
@@ -325,7 +325,7 @@ public class Bullet : MonoBehaviour
 		return false;
 	}
 	
-	public void f1(float value)
+	public void SetTimeScale(float value)
 	{
 		Time.timeScale = value;
 	}

@@ -86,7 +86,7 @@ public class GameMessageHandler : MonoBehaviour {
 		levelDisplayCamera.gameObject.SetActive (true);
 		Dialog_Text.gameObject.SetActive (false);
 		// The text stays hidden for one second so it appears only after the panel has grown.
-		StartCoroutine (SetDialogTestActive (true, 1f));
+		StartCoroutine (SetDialogTextActive (true, 1f));
 		oldScale = Dialog.GetChild (0).localScale;
 		// The panel starts as a thin sliver; height grows over 0.5 s, then width from 0.6 s to 1.1
 		// s.
@@ -99,7 +99,7 @@ public class GameMessageHandler : MonoBehaviour {
 		}
 	}
 	
-	IEnumerator SetDialogTestActive (bool isActive, float time) {
+	IEnumerator SetDialogTextActive (bool isActive, float time) {
 		yield return new WaitForSeconds (time);
 		Dialog_Text.gameObject.SetActive (isActive);
 	}
@@ -116,9 +116,9 @@ public class GameMessageHandler : MonoBehaviour {
 			transform.position = transform.parent.position;
 			transform.GetComponent <ItweenMoveTest>().enabled = false;
 			
-			SWS.splineMove playerHeliSpine = GameObject.Find("Chopper").GetComponent <SWS.splineMove> ();
-			playerHeliSpine.SetPath(GameObject.Find ("PlayerHeliWaypoints1").GetComponent <SWS.PathManager> ());
-			playerHeliSpine.enabled = true;
+			SWS.splineMove playerHeliSpline = GameObject.Find("Chopper").GetComponent <SWS.splineMove> ();
+			playerHeliSpline.SetPath(GameObject.Find ("PlayerHeliWaypoints1").GetComponent <SWS.PathManager> ());
+			playerHeliSpline.enabled = true;
  
 		}
 	}
@@ -193,7 +193,7 @@ public class GameMessageHandler : MonoBehaviour {
 		iTween.ScaleTo (Dialog.GetChild (0).gameObject, iTween.Hash ("x", oldScale.x, "time", 0.5f, "delay", 0.6f, "easetype", iTween.EaseType.linear));
 		iTween.ScaleTo (Dialog.GetChild (0).gameObject, iTween.Hash ("y", oldScale.y, "time", 0.5f, "easetype", iTween.EaseType.linear));
 		
-		StartCoroutine (SetDialogTestActive (true, 1f));
+		StartCoroutine (SetDialogTextActive (true, 1f));
 		Dialog_Text.text = msg;
 	}
 	
@@ -243,9 +243,9 @@ public class GameMessageHandler : MonoBehaviour {
 						sml.constraint[0].minX = -360;
 						sml.constraint[0].minY = -100;
 						
-						SWS.splineMove playerHeliSpine = GameObject.Find("Chopper").GetComponent <SWS.splineMove> ();
-						playerHeliSpine.SetPath(GameObject.Find("PlayerHeliWaypoints1").GetComponent <SWS.PathManager> ());
-						playerHeliSpine.enabled = true;
+						SWS.splineMove playerHeliSpline = GameObject.Find("Chopper").GetComponent <SWS.splineMove> ();
+						playerHeliSpline.SetPath(GameObject.Find("PlayerHeliWaypoints1").GetComponent <SWS.PathManager> ());
+						playerHeliSpline.enabled = true;
 					} else if (GameConstants.LEVEL_NO == 8 && levelSubIndex == 0) {
 						transform.GetComponent<FPSPlayer>().enableUseGravity = false;
 						transform.GetComponent<FPSPlayer>().rigidbody.useGravity = false;
@@ -256,9 +256,9 @@ public class GameMessageHandler : MonoBehaviour {
 						SmoothMouseLook sml = GameObject.FindGameObjectWithTag ("FPSCamera").GetComponent <SmoothMouseLook>();
 						sml.constraint[0].minX = -360;
 						sml.constraint[0].minY = -100;
-						SWS.splineMove playerHeliSpine = GameObject.Find("Chopper").GetComponent <SWS.splineMove> ();
-						playerHeliSpine.SetPath(GameObject.Find("PlayerHeliWaypoints1").GetComponent <SWS.PathManager> ());
-						playerHeliSpine.enabled = true;
+						SWS.splineMove playerHeliSpline = GameObject.Find("Chopper").GetComponent <SWS.splineMove> ();
+						playerHeliSpline.SetPath(GameObject.Find("PlayerHeliWaypoints1").GetComponent <SWS.PathManager> ());
+						playerHeliSpline.enabled = true;
 					}
 				}
 			}

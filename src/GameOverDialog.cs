@@ -111,10 +111,10 @@ public class GameOverDialog : BaseDialog {
 		if (state == 1) {
 			timeupObject.SetActive (true);
 			
-			Vector3 originaltimescale = timeupObject.transform.localScale;
+			Vector3 originalScale = timeupObject.transform.localScale;
 			
 			timeupObject.transform.eulerAngles = Vector3.zero;
-			iTween.PunchScale (timeupObject, iTween.Hash ("x", originaltimescale.x, "y", originaltimescale.y, "z", 1, "time", 1f));
+			iTween.PunchScale (timeupObject, iTween.Hash ("x", originalScale.x, "y", originalScale.y, "z", 1, "time", 1f));
 
 			iTween.ScaleTo (timeupObject, iTween.Hash ("x", 0, "y", 0, "z", 1, "time", 0.6f, "delay", 2, "easetype", iTween.EaseType.easeInBack));
 		} else {

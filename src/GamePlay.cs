@@ -79,11 +79,11 @@ public class GamePlay : MonoBehaviour {
 	IEnumerator Won () {
 		// A frame later Area has asked for the next story page in either of its orders.
 		yield return null;
-		GameMessageHandler m = GetComponent<GameMessageHandler> ();
-		int l = GameConstants.LEVEL_NO - 1;
+		GameMessageHandler messages = GetComponent<GameMessageHandler> ();
+		int level = GameConstants.LEVEL_NO - 1;
 		// A page to show completes the mission on its dismissal (GameMessageHandler).
-		if (m && GameConstants.SELECTED_MISSION_TYPE != GameConstants.MISSION_TYPE.SUPPORT_ZONE
-			&& l < m.dialogDescriptionArray.Length && m.levelSubIndex < m.dialogDescriptionArray[l].Length)
+		if (messages && GameConstants.SELECTED_MISSION_TYPE != GameConstants.MISSION_TYPE.SUPPORT_ZONE
+			&& level < messages.dialogDescriptionArray.Length && messages.levelSubIndex < messages.dialogDescriptionArray[level].Length)
 			yield break;
 		yield return StartCoroutine (MissionComplete (1f));
 	}

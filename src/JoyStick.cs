@@ -91,24 +91,24 @@ public class JoyStick : MonoBehaviour {
     private void OnMouseDownEvent(Vector2 touch)
     {
         plane.SetNormalAndPosition(_camera.transform.forward, transform.position);
-        Ray ray1 = _camera.ScreenPointToRay(touch);
+        Ray touchRay = _camera.ScreenPointToRay(touch);
 
-        float hit1;
-        plane.Raycast(ray1, out hit1);
-        v3Offset = transform.position - ray1.GetPoint(hit1);
+        float distance;
+        plane.Raycast(touchRay, out distance);
+        v3Offset = transform.position - touchRay.GetPoint(distance);
 
     }
 
 
     private void OnMouseDragEvent(Vector2 touch)
     {
-        Ray ray2 = _camera.ScreenPointToRay(touch);
-        float hit2;
-        plane.Raycast(ray2, out hit2);
-        Vector3 v3Pos = ray2.GetPoint(hit2);
+        Ray touchRay = _camera.ScreenPointToRay(touch);
+        float distance;
+        plane.Raycast(touchRay, out distance);
+        Vector3 v3Pos = touchRay.GetPoint(distance);
 
-        Vector3 Pos = v3Pos + v3Offset;
-        Vector3 move = Pos - oldPosition;
+        Vector3 newPosition = v3Pos + v3Offset;
+        Vector3 move = newPosition - oldPosition;
 
         transform.position = oldPosition + Vector3.ClampMagnitude(move, radius);
     }

@@ -51,7 +51,7 @@ public class MainMenuScript : MonoBehaviour
     void Start()
     {
         
-        SignInButton.TouchDown_Click_Event += SignindButton_OnClickListener;
+        SignInButton.TouchDown_Click_Event += SignInButton_OnClickListener;
         AchievementButton.TouchDown_Click_Event += AchievementButton_OnClickListener;
         LeaderboardButton.TouchDown_Click_Event += LeaderboardButton_OnClickListener;
 
@@ -161,7 +161,7 @@ public class MainMenuScript : MonoBehaviour
     /// <summary>
     /// Does nothing, not even the click sound, outside Android and iOS.
     /// </summary>
-    public void SignindButton_OnClickListener(GameObject sender)
+    public void SignInButton_OnClickListener(GameObject sender)
     {
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {

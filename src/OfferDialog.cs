@@ -130,7 +130,7 @@ public class OfferDialog : MonoBehaviour {
     /// After the delay, hides the dialog, opens the upgrade screen in place of hideSceneObject, and
     /// restores the scale and the fade so the next showing starts full size and seen.
     /// </summary>
-    public IEnumerator switchSceneToWeaponSelection(float time)
+    public IEnumerator switchSceneToWeaponUpgrade(float time)
     {
         yield return new WaitForSeconds(time);
         this.transform.gameObject.SetActive(false);
@@ -242,7 +242,7 @@ public class OfferDialog : MonoBehaviour {
                         "time", 0.4f,
                         "easetype", iTween.EaseType.linear
                         ));//fade out the dialog
-        StartCoroutine(switchSceneToWeaponSelection(0.8f));
+        StartCoroutine(switchSceneToWeaponUpgrade(0.8f));
 
     }
 

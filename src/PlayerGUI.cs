@@ -395,11 +395,11 @@ public class PlayerGUI : MonoBehaviour
 
     UnscaledTimer CreateUnscaledTimer(float delay_)
     {
-        GameObject shake_ = (GameObject)Instantiate(prefab_unscaledTimer, Vector3.zero, Quaternion.identity);
-        shake_.transform.parent = transform;
-        var shake_instance_ = (UnscaledTimer)shake_.GetComponent("UnscaledTimer");
-        shake_instance_.SetTimeDuration(delay_);
-        return shake_instance_;
+        GameObject newUnscaledTimer = (GameObject)Instantiate(prefab_unscaledTimer, Vector3.zero, Quaternion.identity);
+        newUnscaledTimer.transform.parent = transform;
+        var comp = (UnscaledTimer)newUnscaledTimer.GetComponent("UnscaledTimer");
+        comp.SetTimeDuration(delay_);
+        return comp;
     }
 
 }

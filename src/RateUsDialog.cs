@@ -66,11 +66,11 @@ public class RateUsDialog : MonoBehaviour {
 	/// <summary>
 	/// Destroys every iTween component on the object, stopping its tweens.
 	/// </summary>
-	public void RemoveComponents(GameObject sender){
-		if(sender.GetComponents<iTween>().Length > 0) {
-			for(int i=0;i<sender.GetComponents<iTween>().Length;i++){
-				if(sender.GetComponents<iTween>()[i])
-					Destroy(sender.GetComponents<iTween>()[i]);
+	public void RemoveComponents(GameObject target){
+		if(target.GetComponents<iTween>().Length > 0) {
+			for(int i=0;i<target.GetComponents<iTween>().Length;i++){
+				if(target.GetComponents<iTween>()[i])
+					Destroy(target.GetComponents<iTween>()[i]);
 			}
 		}
 	}
