@@ -232,25 +232,25 @@ public class Area : MonoBehaviour
 			go_soldier.GetComponent<EnemySoldier>().SetArea(this);
 			totalSoldiers.Add(go_soldier);
 			
-			EnemySoldier enemy_tmp = go_soldier.GetComponent<EnemySoldier>();
+			EnemySoldier enemySoldier = go_soldier.GetComponent<EnemySoldier>();
 			
 			if(GameConstants.SELECTED_MISSION_TYPE == GameConstants.MISSION_TYPE.SUPPORT_ZONE)
 			{
-				enemy_tmp.SetHealth(RegionSelectionScript.Support_enemyHealth);
+				enemySoldier.SetHealth(RegionSelectionScript.Support_enemyHealth);
 			}
 			
-			if(enemy_tmp.GetComponent<EnemySoldier>().isAlerted || areaIsOnAlert)
+			if(enemySoldier.isAlerted || areaIsOnAlert)
 			{
-				enemy_tmp.GetComponent<EnemySoldier>().Alert();
+				enemySoldier.Alert();
 			}
 			
 			// Spawned soldiers take enemyDefaultState, while preplaced soldiers keep their own
 			// enemyState.
 			switch(enemyDefaultState)
 			{
-			case EnemySoldier.EnemyState.WalkIdle :  enemy_tmp.Walk();
+			case EnemySoldier.EnemyState.WalkIdle :  enemySoldier.Walk();
 				break;
-			case EnemySoldier.EnemyState.StandIdle : enemy_tmp.Idle(0);
+			case EnemySoldier.EnemyState.StandIdle : enemySoldier.Idle(0);
 				break;
 
 			}

@@ -111,7 +111,7 @@ public class Bullet : MonoBehaviour
 			
 			if(GameConstants.isGamePaused || GameConstants.isGameOver)
 			{
-				transform.rigidbody.velocity = transform.TransformDirection(new Vector3(0, 0 , ( 0)));
+				transform.rigidbody.velocity = Vector3.zero;
 			}else if(startBulletMovement )
 			{
 				rigidbody.velocity = transform.TransformDirection(new Vector3(0, 0 , ( - (1*speed) )));
@@ -250,7 +250,7 @@ public class Bullet : MonoBehaviour
 			StartCoroutine(EnableFiring(4));
 			
 			GameObject bloodEffect = (GameObject) Instantiate(prefab_blood, targetEnemy.transform.position, Quaternion.identity);	
-			bloodEffect.transform.LookAt(UnityEngine.Camera.main.transform);
+			bloodEffect.transform.LookAt(Camera.main.transform);
 			bloodEffect.transform.position = bulletMesh.transform.position;
 			// The blood effect sits at the mesh and faces along the raycast surface normal. It is
 			// parented to the hit collider so it follows the body, and it is removed after 4
@@ -283,7 +283,7 @@ public class Bullet : MonoBehaviour
 			// The banner is cloned from the first child of HeadshotTextObject. It appears at 3x
 			// scale, shrinks to 0.8x, shakes, rises 8 units, fades out and is removed after 3
 			// seconds.
-			TextMesh prefab 			= GameObject.Find("HeadshotTextObject").transform.GetChild(0).GetComponent<TextMesh>();;
+			TextMesh prefab 			= GameObject.Find("HeadshotTextObject").transform.GetChild(0).GetComponent<TextMesh>();
 			GameObject newTextObject	= (GameObject)Instantiate(prefab.gameObject);
 			
 			newTextObject.transform.parent 	= prefab.transform.parent ;
@@ -310,7 +310,6 @@ public class Bullet : MonoBehaviour
 	{
 		Transform t = collider_.transform ;
 		
-		int counter = 0 ;
 		while(t != null)
 		{
 			if(t.tag == tagName.Trim())
@@ -319,7 +318,6 @@ public class Bullet : MonoBehaviour
 				return true;
 			}
 			t	= t.parent;
-			counter++;
 		}
 		
 		return false;

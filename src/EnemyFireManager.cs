@@ -41,7 +41,7 @@ public class EnemyFireManager : MonoBehaviour
 				
 				PlayerObject = GameObject.FindGameObjectWithTag("Player");
 
-				audio_source = (AudioSource)gameObject.AddComponent<AudioSource>();
+				audio_source = gameObject.AddComponent<AudioSource>();
 				audio_source.clip = fire_audioclip;
 				
 				audio_source.volume = 0.1f;
@@ -61,7 +61,7 @@ public class EnemyFireManager : MonoBehaviour
 		public void Begin()
 		{			
 				fireStartTimer.StartTimer();
-				gameObject.transform.GetComponent<EnemySoldier>().CrossFadeAnimation(soldier.shootAnimation.name, 0.3f);
+				soldier.CrossFadeAnimation(soldier.shootAnimation.name, 0.3f);
 				lookAtPlayer = true;
 				
 				muzzleLight.SetActive(true);
@@ -91,8 +91,6 @@ public class EnemyFireManager : MonoBehaviour
 				{
 						return;
 				}
-				var alpha = muzzleFlash.renderer.material.GetColor("_TintColor").a;
-				
                 muzzleFlash.renderer.material.SetColor("_TintColor", muzzleFlashTintColor);
                 // The light is switched off every frame and on again only on a frame with a hit,
                 // so it lasts one frame per shot.
@@ -241,7 +239,7 @@ public class EnemyFireManager : MonoBehaviour
 		private Timer CreateTimer(float delay_)
 		{
 				GameObject timerPrefab = GameObject.FindGameObjectWithTag("Timer");
-				GameObject clone = (GameObject) Instantiate (timerPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+				GameObject clone = (GameObject) Instantiate (timerPrefab, Vector3.zero, Quaternion.identity);
 				// The clone drops the Timer tag, so later CreateTimer searches do not find a
 				// clone.
 				clone.tag = "Untagged";

@@ -95,7 +95,6 @@ public class ItweenMoveTest : MonoBehaviour
 			
 			if(isLookAtTarget)
 			{
-				lookPos = new Vector3(lookPos.x,lookPos.y,lookPos.z);
 				if(lookAtRotationAxis.x==0)
 				lookPos=new Vector3(transform.position.x, lookPos.y, lookPos.z);
 				

@@ -33,7 +33,7 @@ public class MainMenuBackgroundScroller : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{ 
-		LeverScreenPosition = HudCamera.WorldToScreenPoint(new Vector3(transform.position.x,transform.position.y,transform.position.z));
+		LeverScreenPosition = HudCamera.WorldToScreenPoint(transform.position);
 		
 		menuAnimationEventHandler = transform.GetChild(0).GetComponent<MenuAnimationEventHandler>();
 	}
@@ -109,7 +109,7 @@ public class MainMenuBackgroundScroller : MonoBehaviour {
 		
         transform.GetChild(0).localPosition= new Vector3(  Mathf.Clamp(currentPosition.x,-120,125), 
 														   Mathf.Clamp(currentPosition.y,-2.8f,4.6f), 
-														   currentPosition.z);;   
+														   currentPosition.z);   
 					
 		menuAnimationEventHandler.AdjustRestrictedPosition();
 		OnMouseDown();

@@ -11,6 +11,6 @@ public class MultiresolutionObject : MonoBehaviour {
         
       // Scales width and height through Utils.getY and centres the inset on the anchor. For
       // example, a width that scales to 200 gives x = -100.
-      texture.pixelInset = new Rect(-Utils.getY((float)texture.pixelInset.width) / 2, -Utils.getY((float)texture.pixelInset.height) / 2, Utils.getY((float)texture.pixelInset.width), Utils.getY((float)texture.pixelInset.height));
+      texture.pixelInset = new Rect(-Utils.getY(texture.pixelInset.width) / 2, -Utils.getY(texture.pixelInset.height) / 2, Utils.getY(texture.pixelInset.width), Utils.getY(texture.pixelInset.height));
     }
 }

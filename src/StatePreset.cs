@@ -73,8 +73,7 @@ public class StatePreset : MonoBehaviour
 
 	public float GetStateTime()
 	{
-		float _time = StateTime[timeIndex];
-		return _time;
+		return StateTime[timeIndex];
 	}
 
 	public EnemySoldier.EnemyState GetNextNormalState()
@@ -97,7 +96,6 @@ public class StatePreset : MonoBehaviour
 
 	public float GetNormalStateTime()
 	{
-		float _time = NormalStateTime[normalTimeIndex];
-		return _time;
+		return NormalStateTime[normalTimeIndex];
 	}
 }

@@ -13,7 +13,7 @@ public class Utils{
 	public static float Round(float value, int digits)
 	{
 		// For 3.14159 with digits 2: 314.159 rounds to 314, giving 3.14.
-		float mult = Mathf.Pow(10.0f, (float)digits);
+		float mult = Mathf.Pow(10.0f, digits);
 		return Mathf.Round(value * mult) / mult;
 	}
 
@@ -74,8 +74,7 @@ public class Utils{
 	}
 	public static float getMultiObjectValueX(float oldObjectWidth_)
 	{
-		float localScaleX = oldObjectWidth_;
-		return (localScaleX * 640 / 960) * Screen.width / Screen.height;
+		return (oldObjectWidth_ * 640 / 960) * Screen.width / Screen.height;
 	}
 	
 	public static float getMultiObjectY(Transform obj) {
@@ -85,8 +84,7 @@ public class Utils{
 	
 	public static float getMultiObjPosX(float x)
 	{
-		float new_obj_pos_x = (x *  640 / 960) * Screen.width / Screen.height;
-		return new_obj_pos_x;
+		return (x *  640 / 960) * Screen.width / Screen.height;
 	}
 	
 	/// <summary>

@@ -461,17 +461,17 @@ public class Weapon : MonoBehaviour
         // start each frame.
         if (Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android)
         {
-            //We detect firts mouse down event
+            // The mouse going down (or Space held)
             if (Input.GetMouseButtonDown(0) || Input.GetKey(KeyCode.Space))
             {
                 OnTouchDown(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
             }
-            //Then, we detect moved mouse when he is still down
+            // The mouse moving while still down
             else if (Input.GetMouseButton(0))
             {
                 OnTouchMoved(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
             }
-            //Fantastic, we detect if mouse was up
+            // The mouse let go
             else if (Input.GetMouseButtonUp(0))
             {
                 OnTouchUp(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
